@@ -1,0 +1,42 @@
+using System;
+using LorroRex.Diagrams;
+using LorroRex.LuaParser.Dom;
+using LorroRex.Urwigo.Localization;
+
+namespace LorroRex.Urwigo.Wherigo.Actions
+{
+  /// <summary>
+  /// Represents a boolean AND action.
+  /// </summary>
+  public class AndExpressionAction : WigoCompositeAction, IExpressionAction
+  {
+    static AndExpressionAction()
+    {
+      ActionBase.NamePropertyKey.OverrideMetadata(typeof(AndExpressionAction),
+        new System.Windows.PropertyMetadata(WherigoActionsRes.AndExpressionAction));
+    }
+
+    ///<implicitinherit/>
+    Type IExpressionAction.ExpressionValueType { get { return typeof(bool); } }
+
+    ///<inherit/>
+    protected override void ValidateOverride(ActionValidationContext context, ActionValidationErrorCollection validationErrors)
+    {
+      base.ValidateOverride(context, validationErrors);
+      WigoHelpers.ValidateBinary(this, validationErrors, true);
+      WigoHelpers.ValidateLogic(this, validationErrors);
+    }
+
+    ///<inherit/>
+    public override bool CanAddAction(ActionBase action)
+    {
+      return action is IExpressionAction;
+    }
+
+    ///<inherit/>
+    public LuaExpression GetLuaExpression(WigoLuaExportContext context)
+    {
+      return LuaExportHelper.BinaryCombine(context, LuaBinaryOperator.And, GetEnabledActions());
+    }
+  }
+}

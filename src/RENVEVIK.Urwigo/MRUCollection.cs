@@ -1,0 +1,9 @@
+using System.Collections.ObjectModel;
+
+namespace LorroRex.Urwigo
+{
+    public class MRUCollection : ObservableCollection<string>
+    {
+    }
+
+}

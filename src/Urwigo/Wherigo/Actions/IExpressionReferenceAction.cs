@@ -1,0 +1,7 @@
+namespace LorroRex.Urwigo.Wherigo.Actions
+{
+  public interface IExpressionReferenceAction : IExpressionAction
+  {
+    bool IsReadonly { get; }
+  }
+}

@@ -1,0 +1,9 @@
+using LorroRex.LuaParser.Dom;
+
+namespace LorroRex.Urwigo.Wherigo.Actions
+{
+  public interface IStatementAction
+  {
+    void LuaExport(WigoLuaExportContext context);
+  }
+}

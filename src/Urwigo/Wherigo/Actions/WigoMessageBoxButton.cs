@@ -1,0 +1,9 @@
+namespace LorroRex.Urwigo.Wherigo.Actions
+{
+  public enum WigoMessageBoxButton
+  {
+    Button1,
+    Button2,
+    Cancel
+  }
+}

@@ -1,0 +1,11 @@
+namespace LorroRex.Urwigo.Wherigo.Actions
+{
+  public enum WigoZoneDistance
+  {
+    Value,
+    NotInRange,
+    Distant,
+    Proximity,
+    Inside
+  }
+}

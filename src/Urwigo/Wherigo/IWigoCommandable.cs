@@ -1,0 +1,7 @@
+namespace LorroRex.Urwigo.Wherigo
+{
+  public interface IWigoCommandable : IWigoObjectBase
+  {
+    WigoCommandCollection Commands { get; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace LorroRex.Urwigo.Wherigo
+{
+  public interface IWigoCurrentObject : IWigoObjectBase
+  {
+    WigoObjectBase GetDefaultValue(WigoCartridge cartridge);
+  }
+}

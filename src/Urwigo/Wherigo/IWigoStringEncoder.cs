@@ -1,0 +1,10 @@
+using LorroRex.LuaParser.Dom;
+
+namespace LorroRex.Urwigo.Wherigo
+{
+  public interface IWigoStringEncoder
+  {
+    LuaExpression EncodeString(string text);
+    void GetEncodeFunction(WigoLuaExportContext context);
+  }
+}

@@ -1,0 +1,14 @@
+using LorroRex.LuaParser.Interpreter;
+using LorroRex.LuaParser.Libraries;
+
+namespace LorroRex.Urwigo.Wherigo.LuaModel
+{
+  /// <summary>
+  /// Describes an object, which provides Wherigo commands.
+  /// </summary>
+  public interface ICommands
+  {
+    // Commands
+    ILuaContext Commands { get; set; }
+  }
+}

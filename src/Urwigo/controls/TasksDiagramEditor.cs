@@ -1,0 +1,32 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using LorroRex.Diagrams;
+using LorroRex.Urwigo.Documents;
+using LorroRex.Urwigo.Lua;
+using LorroRex.Urwigo.Wherigo;
+using LorroRex.Urwigo.Wherigo.Actions;
+using LorroRex.Wpf.Controls;
+
+namespace LorroRex.Urwigo.Controls {
+  public class IfElseActionContent : ActionContent {
+    public IfElseActionContent() {
+      CommandBindings.Add( new CommandBinding( AppCommands.DiagramAddBranch, ExecuteDiagramAddBranch ) );
+    }
+
+    private void ExecuteDiagramAddBranch( object sender, ExecutedRoutedEventArgs e ) {
+      ( ( CompositeAction ) Action ).Actions.Add( new IfElseBranchAction() );
+    }
+  }
+
+  public class DialogActionContent : ActionContent {
+    public DialogActionContent() {
+      CommandBindings.Add( new CommandBinding( AppCommands.DiagramAddBranch, ExecuteDiagramAddBranch ) );
+    }
+
+    private void ExecuteDiagramAddBranch( object sender, ExecutedRoutedEventArgs e ) {
+      ( ( CompositeAction ) Action ).Actions.Add( new DialogEntryAction() { Text = new ValueExpressionAction() { Value = "" } } );
+    }
+  }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using LorroRex.Diagrams;
+using LorroRex.Serialization;
+using LorroRex.Urwigo.Player;
+using LorroRex.Wpf;
+
+namespace LorroRex.Urwigo.Wherigo.Actions {
+	public class ObjectReferenceExpressionAction : ObjectExpressionAction, IExpressionReferenceAction, IExpressionAction {
+
+		public bool IsReadonly {
+			get {
+				return false;
+			}
+		}
+
+	}
+}
