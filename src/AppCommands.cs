@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using LorroRex.Urwigo.Localization;
 using LorroRex.Urwigo.Wherigo;
-using LorroRex.IO;
 using System.Windows;
 using LorroRex.Urwigo.Wherigo.Actions;
 using LorroRex.Wpf;

@@ -4,8 +4,6 @@ using LorroRex.Urwigo.Wherigo;
 using System.Globalization;
 using LorroRex.Urwigo.Localization;
 using LorroRex.Urwigo.Wherigo.Actions;
-using LorroRex.Urwigo.Wherigo.Conditions;
-using LorroRex.Urwigo.Wherigo.Expressions;
 
 namespace LorroRex.Urwigo.Converters
 {

@@ -11,7 +11,6 @@ using LorroRex.Urwigo.Wherigo.Actions;
 using System.Threading;
 using System.Windows.Threading;
 using LorroRex.Urwigo.Localization;
-using GeoFramework.Threading;
 using Groundspeak.Wherigo.ZonesLinker;
 
 namespace LorroRex.Urwigo
@@ -92,7 +91,7 @@ namespace LorroRex.Urwigo
 						byte[] response = null;
 						Exception error = null;
 						bool ended = false;
-						ThreadPool.Queue( delegate( object state )
+						ThreadPool.QueueUserWorkItem( delegate( object state )
 							{
 								try
 								{

@@ -3,11 +3,9 @@ using Player;
 using LorroRex.Urwigo.Wherigo;
 using System.IO;
 using LorroRex.IO;
-using LorroRex.Utility;
 using System.Windows;
 using LorroRex.Urwigo.Properties;
 using LorroRex.Urwigo.Wherigo.Actions;
-using LorroRex.Wherigo.Cartridge.Wigo2;
 using System.Windows.Threading;
 using Groundspeak.Wherigo.ZonesLinker;
 

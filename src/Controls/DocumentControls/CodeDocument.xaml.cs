@@ -2,7 +2,6 @@ using AvalonDock;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using LorroRex.Urwigo.CodeEdit;
 using LorroRex.Urwigo.Wherigo;
 using LorroRex.Wpf;
 using System.Windows.Threading;

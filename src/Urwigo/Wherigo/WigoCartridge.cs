@@ -13,7 +13,6 @@ namespace LorroRex.Urwigo.Wherigo
     using System.Xml;
     using System.Xml.Linq;
     using ICSharpCode.SharpZipLib.Zip;
-    using LorroRex.AddIns;
     using LorroRex.Collections;
     using LorroRex.Diagrams;
     using LorroRex.LuaParser;

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using LorroRex.Diagrams;
-using LorroRex.Urwigo.Documents;
-using LorroRex.Urwigo.Lua;
 using LorroRex.Urwigo.Wherigo;
 using LorroRex.Urwigo.Wherigo.Actions;
 using LorroRex.Wpf.Controls;

@@ -6,8 +6,6 @@ using LorroRex.Diagrams;
 using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Localization;
-using LorroRex.Urwigo.Player;
-using LorroRex.Urwigo.Wherigo.Player.Native;
 using LorroRex.Wpf;
 
 namespace LorroRex.Urwigo.Wherigo.Actions {

@@ -1,7 +1,6 @@
 using System.Windows;
 using LorroRex.Diagrams;
 using LorroRex.Serialization;
-using LorroRex.Urwigo.Player;
 using LorroRex.Wpf;
 
 namespace LorroRex.Urwigo.Wherigo.Actions {

@@ -3,8 +3,6 @@ using LorroRex.Diagrams;
 using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Localization;
-using LorroRex.Urwigo.Player;
-using LorroRex.Urwigo.Wherigo.Player.Native;
 
 namespace LorroRex.Urwigo.Wherigo.Actions {
 	public class SaveGameAction : WigoActionBase, IStatementAction {

@@ -6,8 +6,6 @@ using LorroRex.Diagrams;
 using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Localization;
-using LorroRex.Urwigo.Player;
-using LorroRex.Urwigo.Wherigo.Player.Native;
 
 namespace LorroRex.Urwigo.Wherigo.Actions {
 	public class SetAction : WigoActionBase, ISuggestActionValueType, IStatementAction {

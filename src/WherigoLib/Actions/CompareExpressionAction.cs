@@ -7,7 +7,6 @@ using LorroRex.Urwigo.Localization;
 using LorroRex.Diagrams;
 using System.Windows;
 using LorroRex.Wpf;
-using LorroRex.Extensions;
 
 namespace LorroRex.Urwigo.Wherigo.Actions
 {

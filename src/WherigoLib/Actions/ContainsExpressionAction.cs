@@ -5,7 +5,6 @@ using LorroRex.Urwigo.Localization;
 using LorroRex.Diagrams;
 using LorroRex.LuaParser.Dom;
 using System.Windows;
-using LorroRex.Extensions;
 using LorroRex.Serialization;
 namespace LorroRex.Urwigo.Wherigo.Actions
 {

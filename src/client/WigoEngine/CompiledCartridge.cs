@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using LorroRex.LuaParser.Dom;
-using LorroRex.Wpf.Lua;
 using LorroRex.Serialization;
 
 namespace LorroRex.Urwigo.Wherigo

@@ -2,12 +2,10 @@ using System;
 using System.Windows;
 using LorroRex.Diagrams;
 using LorroRex.LuaParser.Dom;
-using LorroRex.Maps;
 using LorroRex.Serialization;
 using LorroRex.Urwigo;
 using LorroRex.Urwigo.Wherigo;
 using LorroRex.Wpf.Controls;
-using LorroRex.Wpf.Lua;
 
 namespace LorroRex.Urwigo.Wherigo
 {

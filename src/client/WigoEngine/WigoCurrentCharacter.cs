@@ -4,14 +4,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using LorroRex.Diagrams;
-using LorroRex.Maps;
 using LorroRex.Serialization;
 using LorroRex.Urwigo;
 using LorroRex.Urwigo.Localization;
 using LorroRex.Urwigo.Wherigo;
 using LorroRex.Urwigo.Wherigo.Actions;
 using LorroRex.Wpf.Controls;
-using LorroRex.Wpf.Lua;
 
 namespace LorroRex.Urwigo.Wherigo
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using LorroRex.Serialization;
 using LorroRex.Urwigo;
 using LorroRex.LuaParser.Dom;
-using LorroRex.Wpf.Lua;
 
 namespace LorroRex.Urwigo.Wherigo
 {

@@ -2,7 +2,6 @@ using System;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Wherigo.Actions;
 using LorroRex.LuaParser.Dom;
-using LorroRex.Wpf.Lua;
 using LorroRex.Urwigo.Localization;
 
 namespace LorroRex.Urwigo.Wherigo

@@ -4,7 +4,6 @@ using LorroRex.Diagrams;
 using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Wherigo.Actions;
-using LorroRex.Wpf.Lua;
 using LorroRex.Wpf;
 using LorroRex.Urwigo.Localization;
 

@@ -7,7 +7,6 @@ using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Localization;
 using LorroRex.Urwigo.Wherigo.Actions;
-using LorroRex.Urwigo.Wherigo.Serialization;
 using LorroRex.Diagrams;
 
 namespace LorroRex.Urwigo.Wherigo

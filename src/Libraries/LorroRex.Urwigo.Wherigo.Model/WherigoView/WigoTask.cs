@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using LorroRex.Urwigo.Characteristics;
 using System.Windows;
 using LorroRex.Diagrams;
 using LorroRex.Urwigo.Localization;
-using LorroRex.Urwigo.Wherigo.Serialization;
 using LorroRex.Urwigo.Wherigo.Actions;
 using LorroRex.Serialization;
 using LorroRex.LuaParser.Dom;

@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using LorroRex.Serialization;
-using LorroRex.Urwigo.Wherigo.Handling;
 using LorroRex.Urwigo.Localization;
-using LorroRex.Diagrams.Calculator.CalculatorServices;
 
 namespace LorroRex.Urwigo.Wherigo
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using LorroRex.Serialization;
 using LorroRex.Wpf.ObjectModel;
 
-using TypeDescriptorEx;
-using LorroRex.Urwigo.Wherigo.Handling;
 using LorroRex.Urwigo.Localization;
 
 namespace LorroRex.Urwigo.Wherigo

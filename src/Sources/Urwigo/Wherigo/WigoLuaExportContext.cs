@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using LorroRex.LuaParser.Dom;
-using LorroRex.MapFramework.Geo.Primitives;
 using LorroRex.Serialization;
 using LorroRex.Urwigo.Wherigo.Actions;
 using LorroRex.Urwigo.Wherigo.LuaModel;

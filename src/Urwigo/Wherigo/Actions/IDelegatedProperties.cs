@@ -1,4 +1,3 @@
-using LorroRex.Diagrams.Design;
 
 namespace LorroRex.Urwigo.Wherigo.Actions
 {

@@ -1,4 +1,3 @@
-using LorroRex.Utils;
 
 namespace LorroRex.Urwigo.Wherigo.Actions
 {

@@ -1,6 +1,4 @@
 using LorroRex.LuaParser.Dom;
-using LorroRex.LuaParser.Operations;
-using LorroRex.Utils;
 
 namespace LorroRex.Urwigo.Wherigo.Actions
 {

@@ -1,5 +1,4 @@
 using LorroRex.LuaParser.Interpreter;
-using LorroRex.LuaParser.Libraries;
 
 namespace LorroRex.Urwigo.Wherigo.LuaModel
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.ComponentModel;
 using LorroRex.Diagrams;
 using LorroRex.Urwigo.Wherigo.Actions;
-using LorroRex.Urwigo.Wherigo.Serialization;
 using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 

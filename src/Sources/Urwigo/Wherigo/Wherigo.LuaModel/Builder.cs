@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LorroRex.LuaParser.Dom;
 using LorroRex.LuaParser.Exceptions;
 using LorroRex.LuaParser.Interpreter;
-using LorroRex.LuaParser.Parser;
 using LorroRex.Urwigo.Wherigo.LuaModel;
 
 namespace LorroRex.Urwigo.Wherigo.LuaModel

@@ -16,7 +16,6 @@ using System.ComponentModel;
 using AvalonDock;
 using LorroRex.Urwigo.Localization;
 using System.Security.Permissions;
-using LorroRex.Wpf.Design;
 using LorroRex.Diagrams;
 using Groundspeak.Wherigo.ZonesLinker;
 using LorroRex.Urwigo.Wherigo.Actions;
