@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Linq;
 using LorroRex.Serialization;
+using LorroRex.Urwigo.Wherigo;
 using Xunit;
 
 namespace Urwigo.Tests
@@ -42,11 +43,36 @@ namespace Urwigo.Tests
 		{
 		}
 
+		private class Zone : IXSerializable
+		{
+			public WigoCoordinate Origin;
+			public WigoCoordinate? Center;
+			public WigoCoordinate? Start;
+			public List<WigoCoordinate> Points = new List<WigoCoordinate>();
+
+			public void XWrite( XSerializationInfo info )
+			{
+				info.AddValue( "Origin", Origin );
+				info.AddValue( "Center", Center );
+				info.AddValue( "Start", Start );
+				info.AddValues( "Points", Points );
+			}
+
+			public void XRead( XSerializationInfo info )
+			{
+				Origin = info.GetValue<WigoCoordinate>( "Origin" );
+				Center = info.GetValue<WigoCoordinate?>( "Center" );
+				Start = info.GetValue<WigoCoordinate?>( "Start", new WigoCoordinate( 1, 1 ) );
+				Points.AddRange( info.GetValues( "Points" ).Cast<WigoCoordinate>() );
+			}
+		}
+
 		private class Bag : IXSerializable
 		{
 			public Dictionary<string, object> Values = new Dictionary<string, object>();
 			public int Count;
 			public string Text;
+			public WigoCoordinate? Where;
 			public Exception Missing;
 
 			public void XWrite( XSerializationInfo info )
@@ -62,6 +88,7 @@ namespace Urwigo.Tests
 					Values[name] = info.GetValue<object>( name );
 				Count = info.GetValue( "Count", 5 );
 				Text = info.GetValue<string>( "Text", null );
+				Where = info.GetValue<WigoCoordinate?>( "Where", new WigoCoordinate( 1, 2 ) );
 				Missing = Record.Exception( () => info.GetValue<int>( "Count" ) );
 			}
 		}
@@ -157,11 +184,26 @@ namespace Urwigo.Tests
 		}
 
 		[Fact]
+		public void CoordinatesNullableCoordinatesAndListsRoundTrip()
+		{
+			Zone zone = new Zone { Origin = new WigoCoordinate( -33.8688197, 151.2092955 ), Center = new WigoCoordinate( 49.1951, -16.6068 ) };
+			zone.Points.Add( new WigoCoordinate( 0.1, 0.2 ) );
+			zone.Points.Add( new WigoCoordinate( -90, 180 ) );
+
+			Zone read = (Zone)RoundTrip( zone );
+			Assert.Equal( zone.Origin, read.Origin );
+			Assert.Equal( zone.Center, read.Center );
+			Assert.Null( read.Start );
+			Assert.Equal( zone.Points, read.Points );
+		}
+
+		[Fact]
 		public void MissingValueGivesDefaultOrThrows()
 		{
 			Bag read = (Bag)RoundTrip( new Bag() );
 			Assert.Equal( 5, read.Count );
 			Assert.Null( read.Text );
+			Assert.Equal( new WigoCoordinate( 1, 2 ), read.Where );
 			Assert.IsType<SerializationException>( read.Missing );
 		}
 
