@@ -23,6 +23,7 @@ namespace ZonesLinker
 	/// </summary>
 	internal sealed class CartridgeDeclaration
 	{
+		public string Id;
 		public string Name;
 		public string Description;
 		public string Activity;
@@ -86,6 +87,7 @@ namespace ZonesLinker
 		private static CartridgeDeclaration Read(Table cartridge, Table media)
 		{
 			CartridgeDeclaration result = new CartridgeDeclaration();
+			result.Id = GetText(cartridge, "Id");
 			result.Name = GetText(cartridge, "Name");
 			result.Description = GetText(cartridge, "Description");
 			result.Activity = GetText(cartridge, "Activity");

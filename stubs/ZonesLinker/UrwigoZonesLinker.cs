@@ -23,6 +23,7 @@ namespace ZonesLinker
 		/// Evaluates <paramref name="luaSource"/>, reads the media it declares from <paramref name="workingDirectory"/>
 		/// and writes the .gwc to <paramref name="outputFile"/>: signature, object table, header, the Lua chunk as
 		/// object 0 and each ZMedia (in creation order, its first resource) as the objects that follow.
+		/// A null <paramref name="cartridgeGuid"/> takes the Id the cartridge declares.
 		/// </summary>
 		/// <exception cref="InvalidOperationException">The Lua fails or declares no cartridge.</exception>
 		/// <exception cref="InvalidDataException">A media resource has a type a .gwc cannot hold.</exception>
@@ -72,7 +73,7 @@ namespace ZonesLinker
 				WriteText(header, CartridgeDeclaration.ToLuaText(playerName));
 				header.Write((int)playerId);
 				WriteText(header, cartridge.Name);
-				WriteText(header, CartridgeDeclaration.ToLuaText(guid));
+				WriteText(header, guid != null ? CartridgeDeclaration.ToLuaText(guid) : cartridge.Id);
 				WriteText(header, cartridge.Description);
 				WriteText(header, cartridge.StartingLocationDescription);
 				WriteText(header, cartridge.Version);
