@@ -61,7 +61,11 @@ namespace ZonesLinker
 			{
 				string name = args.AsType(0, "require", DataType.String).String;
 				if (name == "Wherigo")
+				{
+					// The engine's module sets its global, as Lua 5.1's module() does.
+					script.Globals["Wherigo"] = wherigo;
 					return DynValue.NewTable(wherigo);
+				}
 				DynValue module = script.Globals.Get(name);
 				if (module.Type != DataType.Table)
 					throw new ScriptRuntimeException("module '" + name + "' not found");

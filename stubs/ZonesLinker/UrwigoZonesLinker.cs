@@ -124,7 +124,10 @@ namespace ZonesLinker
 				return new byte[] { 0 };
 			DeclaredResource resource = resources[0];
 			int type = GetMediaType(resource.Type, resource.Filename);
-			byte[] data = File.ReadAllBytes(Path.Combine(workingDirectory, resource.Filename));
+			string file = Path.Combine(workingDirectory, resource.Filename);
+			if (!File.Exists(file))
+				throw new FileNotFoundException("The media file " + resource.Filename + " is missing.", file);
+			byte[] data = File.ReadAllBytes(file);
 			byte[] result = new byte[9 + data.Length];
 			result[0] = 1;
 			WriteInt32(type, result, 1);
