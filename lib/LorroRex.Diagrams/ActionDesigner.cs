@@ -34,6 +34,7 @@ namespace LorroRex.Diagrams
 			new RoutedUICommand("Enable/Disable", "ToggleEnabled", typeof(ActionDesigner));
 
 		private static readonly Dictionary<Type, Type> s_contentTypes = new Dictionary<Type, Type>();
+		private static readonly Dictionary<Assembly, Dictionary<string, Type>> s_conventionTypes = new Dictionary<Assembly, Dictionary<string, Type>>();
 
 		private readonly Border m_host;
 		private readonly Dictionary<ActionBase, ActionContent> m_contents = new Dictionary<ActionBase, ActionContent>();
@@ -146,10 +147,13 @@ namespace LorroRex.Diagrams
 
 		/// <summary>
 		/// Creates the content that shows <paramref name="action"/>: an instance of the type registered for the action's
-		/// type or nearest base type, else a plain <see cref="ActionContent"/>.
+		/// type or nearest base type (<see cref="RegisterContentType"/>); failing that, of the <see cref="ActionContent"/>
+		/// subclass named after the action type plus "Content" (IfElseAction: IfElseActionContent) in the assembly of
+		/// this designer's class; else a plain <see cref="ActionContent"/>.
 		/// </summary>
 		protected virtual ActionContent CreateContent(ActionBase action)
 		{
+			Dictionary<string, Type> byName = GetContentTypesByName(GetType().Assembly);
 			lock (s_contentTypes)
 			{
 				for (Type type = action.GetType(); type != null; type = type.BaseType)
@@ -159,7 +163,45 @@ namespace LorroRex.Diagrams
 						return (ActionContent)Activator.CreateInstance(contentType);
 				}
 			}
+			for (Type type = action.GetType(); type != null && type != typeof(ActionBase); type = type.BaseType)
+			{
+				Type contentType;
+				if (byName.TryGetValue(type.Name + "Content", out contentType))
+					return (ActionContent)Activator.CreateInstance(contentType);
+			}
 			return new ActionContent();
+		}
+
+		/// <summary>
+		/// Returns the concrete <see cref="ActionContent"/> subclasses with a public parameterless constructor declared in
+		/// <paramref name="assembly"/>, by simple name.
+		/// </summary>
+		private static Dictionary<string, Type> GetContentTypesByName(Assembly assembly)
+		{
+			lock (s_conventionTypes)
+			{
+				Dictionary<string, Type> result;
+				if (!s_conventionTypes.TryGetValue(assembly, out result))
+				{
+					result = new Dictionary<string, Type>();
+					Type[] types;
+					try
+					{
+						types = assembly.GetTypes();
+					}
+					catch (ReflectionTypeLoadException ex)
+					{
+						types = ex.Types.Where(x => x != null).ToArray();
+					}
+					foreach (Type type in types)
+					{
+						if (typeof(ActionContent).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+							result[type.Name] = type;
+					}
+					s_conventionTypes[assembly] = result;
+				}
+				return result;
+			}
 		}
 
 		#region Building the view
@@ -445,6 +487,9 @@ namespace LorroRex.Diagrams
 		protected override void OnPreviewMouseLeftButtonUp(MouseButtonEventArgs e)
 		{
 			base.OnPreviewMouseLeftButtonUp(e);
+			// A click (no drag) on one of several selected actions selects it alone.
+			if (m_dragContent != null && Keyboard.Modifiers == ModifierKeys.None && m_selection.Count > 1)
+				SetSelection(new ActionContent[] { m_dragContent });
 			m_dragContent = null;
 		}
 
@@ -563,7 +608,9 @@ namespace LorroRex.Diagrams
 					}
 					else
 					{
-						action = (ActionBase)dragged.Clone();
+						// Palette items are shared prototypes: insert a copy. Building the copy is not an edit.
+						using (UndoManager.BeginDummyGroup())
+							action = (ActionBase)dragged.Clone();
 					}
 
 					if (list != null && list.ShouldAddOrdered(action))
