@@ -282,6 +282,8 @@ namespace LorroRex.Diagrams
 			bool hasSlots = false;
 			foreach (KeyValuePair<DependencyProperty, ActionBase> slot in GetSlotChildren(action))
 			{
+				if (IsShownAbove(content, slot.Value))
+					continue;
 				ActionContent child = CreateTree(slot.Value, content, slot.Key.Name);
 				content.ChildContents.Add(child);
 				hasSlots = true;
@@ -315,6 +317,20 @@ namespace LorroRex.Diagrams
 			content.SetLook(name, body);
 		}
 
+		/// <summary>
+		/// Returns whether <paramref name="action"/> is shown by <paramref name="content"/> or one of its ancestors (a
+		/// property referring back up the tree is not a slot).
+		/// </summary>
+		private static bool IsShownAbove(ActionContent content, ActionBase action)
+		{
+			for (ActionContent c = content; c != null; c = c.ParentContent)
+			{
+				if (c.Action == action)
+					return true;
+			}
+			return false;
+		}
+
 		private static TextBlock CreateHint(string text)
 		{
 			return new TextBlock { Text = text, Foreground = Brushes.Gray, FontStyle = FontStyles.Italic };
@@ -331,7 +347,7 @@ namespace LorroRex.Diagrams
 			{
 				LocalValueEntry entry = values.Current;
 				ActionBase child = entry.Value as ActionBase;
-				if (child != null && entry.Property != ActionBase.ParentProperty && child != action)
+				if (child != null && entry.Property != ActionBase.ParentProperty)
 					slots.Add(new KeyValuePair<DependencyProperty, ActionBase>(entry.Property, child));
 			}
 			return slots.OrderBy(x => x.Key.GlobalIndex);
@@ -436,11 +452,15 @@ namespace LorroRex.Diagrams
 				RaiseEvent(new RoutedEventArgs(SelectionChangedEvent, this));
 		}
 
-		private static ActionContent FindContent(DependencyObject element)
+		/// <summary>
+		/// Returns the innermost content holding <paramref name="element"/>; null when outside any content or, with
+		/// <paramref name="stopAtControls"/>, on a button or scroll bar.
+		/// </summary>
+		private static ActionContent FindContent(DependencyObject element, bool stopAtControls)
 		{
 			for (DependencyObject d = element; d != null; d = GetParent(d))
 			{
-				if (d is ButtonBase || d is ScrollBar)
+				if (stopAtControls && (d is ButtonBase || d is ScrollBar))
 					return null;
 				ActionContent content = d as ActionContent;
 				if (content != null)
@@ -468,7 +488,7 @@ namespace LorroRex.Diagrams
 			}
 
 			Focus();
-			ActionContent content = FindContent(source);
+			ActionContent content = FindContent(source, true);
 			m_dragContent = content;
 			m_dragStart = e.GetPosition(this);
 			Select(content, Keyboard.Modifiers);
@@ -478,7 +498,7 @@ namespace LorroRex.Diagrams
 		protected override void OnPreviewMouseRightButtonDown(MouseButtonEventArgs e)
 		{
 			base.OnPreviewMouseRightButtonDown(e);
-			ActionContent content = FindContent(e.OriginalSource as DependencyObject);
+			ActionContent content = FindContent(e.OriginalSource as DependencyObject, true);
 			if (content != null && !content.IsSelected)
 				Select(content, ModifierKeys.None);
 		}
@@ -651,7 +671,7 @@ namespace LorroRex.Diagrams
 			bool move = effect == DragDropEffects.Move;
 
 			ActionContent child = null;
-			for (ActionContent c = FindContent(e.OriginalSource as DependencyObject); c != null; child = c, c = c.ParentContent)
+			for (ActionContent c = FindContent(e.OriginalSource as DependencyObject, false); c != null; child = c, c = c.ParentContent)
 			{
 				if (Accepts(c, data.Actions, move))
 				{
@@ -669,17 +689,17 @@ namespace LorroRex.Diagrams
 				}
 			}
 
-			// Over empty space: the first action of the tree (breadth first) that takes the data, at its end.
+			// Over empty space: the first list of the tree (breadth first) that takes the data, at its end.
 			Queue<ActionContent> queue = new Queue<ActionContent>();
 			queue.Enqueue(m_rootContent);
 			while (queue.Count > 0)
 			{
 				ActionContent c = queue.Dequeue();
-				if (Accepts(c, data.Actions, move))
+				CompositeAction list = c.Action as CompositeAction;
+				if (list != null && Accepts(c, data.Actions, move))
 				{
 					target = c;
-					CompositeAction list = c.Action as CompositeAction;
-					index = list != null ? list.Actions.Count : -1;
+					index = list.Actions.Count;
 					return effect;
 				}
 				foreach (ActionContent x in c.ChildContents)
