@@ -8,3 +8,13 @@ namespace LorroRex.Urwigo.Wherigo
     WigoObjectLocation ObjectLocation { get; set; }
   }
 }
+
+namespace LorroRex.Urwigo.Wherigo
+{
+  /// <summary>
+  /// Marks an object that can hold items and characters (a zone, an item, a character or the player).
+  /// </summary>
+  public interface IWigoContainer : IWigoObjectBase
+  {
+  }
+}
