@@ -23,13 +23,13 @@ namespace LorroRex.Urwigo.Wherigo.Actions
     {
       base.ValidateOverride(context, validationErrors);
 
-      if (Text == null || !Text.Enabled)
+      if (Text == null || !((ActionBase)Text).Enabled)
       {
         validationErrors.Add(WherigoActionsRes.MessageActionBase_SetText);
         return;
       }
 
-      Text.Validate(context);
+      ((ActionBase)Text).Validate(context);
       if (!Text.IsString())
       {
         validationErrors.Add(WherigoActionsRes.MessageActionBase_InvalidText);

@@ -12,7 +12,7 @@ namespace LorroRex.Urwigo
   /// </summary>
   internal static class WigoHelpers
   {
-    public static string PreEncodeString(string text)
+    public static string PreEncodeString(this string text)
     {
       StringBuilder resultBuilder = new StringBuilder();
       char lastc = '\0';

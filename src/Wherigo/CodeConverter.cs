@@ -234,7 +234,7 @@ namespace LorroRex.Urwigo.Wherigo
                             if (inner is ContainsExpressionAction)
                             {
                                 ContainsExpressionAction contains = (ContainsExpressionAction)inner;
-                                contains.Mode = contains.Mode == ContainsExpressionMode.Contains ? ContainsExpressionMode.DoesNotContain : ContainsExpressionMode.Contains;
+                                contains.Mode = contains.Mode == ContainsExpressionMode.Contains ? ContainsExpressionMode.NotContains : ContainsExpressionMode.Contains;
                                 return contains;
                             }
                             break;

@@ -75,7 +75,7 @@ public class WigoXSerializer : XSerializer
 			foreach (var i in cartridge.Characters)
 				TrainSerializationBacklog(i);
 				
-			foreach (var i in cartridge.Characters)
+			foreach (var i in cartridge.Tasks)
 				TrainSerializationBacklog(i);
 				
 			foreach (var i in cartridge.Inputs)

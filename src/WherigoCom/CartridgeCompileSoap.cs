@@ -16,6 +16,12 @@ namespace LorroRex.Urwigo.WherigoCom
     
     /// <remarks/>
     GarminColorado,
+    
+    /// <remarks/>
+    symbian,
+    
+    /// <remarks/>
+    win32,
   }
 
   [ServiceContract(Namespace="http://www.wherigo.com/services/", ConfigurationName="WherigoCom.CartridgeCompileSoap")]

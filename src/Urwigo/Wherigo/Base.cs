@@ -34,7 +34,7 @@ namespace LorroRex.Urwigo.Wherigo
         /// <summary>
         /// Identifies the Identifier dependency property.
         /// </summary>
-        public static readonly DependencyProperty IdentifierProperty = DependencyProperty.Register("Identifier", typeof(string), typeof(WigoObject), new PropertyMetadata(null, null, CoerceIdentifier));
+        public static readonly DependencyProperty IdentifierProperty = DependencyProperty.Register("Identifier", typeof(string), typeof(WigoObjectBase), new PropertyMetadata(null, null, CoerceIdentifier));
 
         /// <summary>
         /// Identifies the IdentifierName dependency property.
@@ -384,6 +384,16 @@ namespace LorroRex.Urwigo.Wherigo
         protected virtual IWigoObjectBase GetCurrentObjectInstance(WigoLuaExportContext context)
         {
             return null;
+        }
+
+        protected void AddHandler(WigoLuaExportContext context, WigoObjectBase target, string name, EventAction action)
+        {
+            AddHandler(context, target, name, action, null, false);
+        }
+
+        protected void AddHandler(WigoLuaExportContext context, WigoObjectBase target, string name, EventAction action, GlobalEventAction globalAction)
+        {
+            AddHandler(context, target, name, action, globalAction, false);
         }
 
         protected void AddHandler(WigoLuaExportContext context, WigoObjectBase target, string name, EventAction action,

@@ -118,7 +118,7 @@ namespace LorroRex.Urwigo.Wherigo
             GlobalZoneProximityAction = new GlobalEventAction();
             GlobalZoneActiveChangedAction = new GlobalEventAction();
             Player = new WigoPlayer();
-            CurrentObjects = new []
+            CurrentObjects = new WigoObjectBase[]
             {
                 CurrentZone = new WigoCurrentZone(),
                 CurrentCharacter = new WigoCurrentCharacter(),
@@ -380,7 +380,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_startAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Cartridge_OnStart);
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Cartridge_OnStart);
             }
         }
 
@@ -390,7 +390,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_endAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Cartridge_OnEnd);
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Cartridge_OnEnd);
             }
         }
 
@@ -400,7 +400,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_resumeAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Cartridge_OnResume);
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Cartridge_OnResume);
             }
         }
 
@@ -410,7 +410,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_saveAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Cartridge_OnSave);
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Cartridge_OnSave);
             }
         }
 
@@ -420,7 +420,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_globalZoneEnterAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Zone_GlobalEnter, "GlobalZoneEnter");
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Zone_GlobalEnter, "GlobalZoneEnter");
             }
         }
 
@@ -430,7 +430,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_globalZoneExitAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Zone_GlobalExit, "GlobalZoneExit");
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Zone_GlobalExit, "GlobalZoneExit");
             }
         }
 
@@ -440,7 +440,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_globalZoneDistantAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Zone_GlobalDistant, "GlobalZoneDistant");
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Zone_GlobalDistant, "GlobalZoneDistant");
             }
         }
 
@@ -450,7 +450,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_globalZoneProximityAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Zone_GlobalProximity, "GlobalZoneProximity");
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Zone_GlobalProximity, "GlobalZoneProximity");
             }
         }
 
@@ -460,7 +460,7 @@ namespace LorroRex.Urwigo.Wherigo
             private set
             {
                 m_globalZoneActiveChangedAction = value;
-                value.SetOwner(this, Localization.WherigoRes.Zone_GlobalActiveChanged, "GlobalZoneActiveChanged");
+                value.SetOwner(this, LorroRex.Urwigo.Localization.WherigoRes.Zone_GlobalActiveChanged, "GlobalZoneActiveChanged");
             }
         }
 
@@ -476,11 +476,11 @@ namespace LorroRex.Urwigo.Wherigo
             base.Validate(context);
             if (!Visible)
             {
-                context.AddError(this, Localization.WherigoRes.Cartridge_VisibleSet, false, WigoVisibleObject.VisibleProperty);
+                context.AddError(this, LorroRex.Urwigo.Localization.WherigoRes.Cartridge_VisibleSet, false, WigoVisibleObject.VisibleProperty);
             }
             if (m_zones.Count(x => x.Active) > 7)
             {
-                context.AddError(this, Localization.WherigoRes.Cartridge_ActiveZoneLimit, true, null);
+                context.AddError(this, LorroRex.Urwigo.Localization.WherigoRes.Cartridge_ActiveZoneLimit, true, null);
             }
             m_media.Validate(context);
             m_zones.Validate(context);
@@ -607,7 +607,7 @@ namespace LorroRex.Urwigo.Wherigo
             m_timers.AddRange(info.GetValues("Timers"));
             m_functions.AddRange(info.GetValues("Functions"));
             Player = info.GetValue<WigoPlayer>("Player");
-            CurrentObjects = new[]
+            CurrentObjects = new WigoObjectBase[]
             {
                 CurrentZone = info.GetValue("CurrentZone", CurrentZone),
                 CurrentCharacter = info.GetValue("CurrentCharacter", CurrentCharacter),

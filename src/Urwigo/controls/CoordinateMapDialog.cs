@@ -11,7 +11,7 @@ using Microsoft.Maps.MapControl.WPF;
 using System.Collections.ObjectModel;
 using DataFormats = System.Windows.DataFormats;
 using DataObject = System.Windows.DataObject;
-using DataTransferEventArgs = System.Windows.DataTransferEventArgs;
+using DataTransferEventArgs = System.Windows.Data.DataTransferEventArgs;
 using DragDropEffects = System.Windows.DragDropEffects;
 using DragEventArgs = System.Windows.DragEventArgs;
 using LorroRex.Urwigo.Wherigo;

@@ -9,9 +9,9 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using LorroRex.Urwigo.Map;
 using LorroRex.Urwigo.Wherigo;
-using MS = Microsoft.Maps.MapControl.WPF;
 
 namespace LorroRex.Urwigo.Controls {
+	using MS = Microsoft.Maps.MapControl.WPF;
 	/// <summary>
 	/// Interaction logic for ZonePointsMapDialog.xaml
 	/// </summary>

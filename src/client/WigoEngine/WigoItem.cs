@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using LorroRex.Diagrams;
+using LorroRex.LuaParser.Dom;
 using LorroRex.Serialization;
 using LorroRex.Urwigo;
 using LorroRex.Urwigo.Wherigo;
