@@ -282,7 +282,7 @@ namespace LorroRex.Urwigo.Controls
             ObjectLocationEditor editor = (ObjectLocationEditor)d;
             if (!editor.m_valueChanging)
             {
-                IWigoContainer newItem = (IWigoContainer)e.NewValue;
+                IWigoContainer newItem = e.NewValue as IWigoContainer;
                 if (newItem == null)
                 {
                     editor.Value = null;
