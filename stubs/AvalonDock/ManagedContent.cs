@@ -33,7 +33,7 @@ namespace AvalonDock
 		/// <summary>
 		/// Gets the docking manager of the hosting pane, or null.
 		/// </summary>
-		public DockingManager Manager
+		internal DockingManager Manager
 		{
 			get { return ContainerPane == null ? null : ContainerPane.Manager; }
 		}

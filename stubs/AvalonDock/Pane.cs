@@ -20,7 +20,7 @@ namespace AvalonDock
 		/// <summary>
 		/// Gets the docking manager that contains this pane, or null.
 		/// </summary>
-		public DockingManager Manager
+		internal DockingManager Manager
 		{
 			get
 			{

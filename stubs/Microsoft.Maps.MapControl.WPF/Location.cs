@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Globalization;
 
 namespace Microsoft.Maps.MapControl.WPF
 {
@@ -28,12 +27,6 @@ namespace Microsoft.Maps.MapControl.WPF
 
 		/// <summary>Gets or sets the longitude in degrees, east positive.</summary>
 		public double Longitude { get; set; }
-
-		/// <summary>Returns "latitude,longitude" in invariant culture.</summary>
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "{0},{1}", Latitude, Longitude);
-		}
 	}
 
 	/// <summary>
@@ -84,12 +77,6 @@ namespace Microsoft.Maps.MapControl.WPF
 		public double Width
 		{
 			get { return East - West; }
-		}
-
-		/// <summary>Gets the height in degrees of latitude.</summary>
-		public double Height
-		{
-			get { return North - South; }
 		}
 
 		/// <summary>Gets the north-west corner.</summary>

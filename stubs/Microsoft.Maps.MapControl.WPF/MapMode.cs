@@ -13,11 +13,6 @@ namespace Microsoft.Maps.MapControl.WPF
 	/// </summary>
 	public class AerialMode : MapMode
 	{
-		/// <summary>Creates the aerial mode without labels.</summary>
-		public AerialMode() : this(false)
-		{
-		}
-
 		/// <summary>Creates the aerial mode, with labels (hybrid) or without (satellite).</summary>
 		public AerialMode(bool labels)
 		{
