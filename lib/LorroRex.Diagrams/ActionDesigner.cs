@@ -494,6 +494,16 @@ namespace LorroRex.Diagrams
 			Select(content, Keyboard.Modifiers);
 		}
 
+		/// <summary>
+		/// When the designer gets the focus back, announces its selection again (so that other views show it).
+		/// </summary>
+		protected override void OnIsKeyboardFocusWithinChanged(DependencyPropertyChangedEventArgs e)
+		{
+			base.OnIsKeyboardFocusWithinChanged(e);
+			if ((bool)e.NewValue && m_selection.Count > 0)
+				RaiseEvent(new RoutedEventArgs(SelectionChangedEvent, this));
+		}
+
 		/// <inheritdoc/>
 		protected override void OnPreviewMouseRightButtonDown(MouseButtonEventArgs e)
 		{
@@ -508,7 +518,7 @@ namespace LorroRex.Diagrams
 		{
 			base.OnPreviewMouseLeftButtonUp(e);
 			// A click (no drag) on one of several selected actions selects it alone.
-			if (m_dragContent != null && Keyboard.Modifiers == ModifierKeys.None && m_selection.Count > 1)
+			if (m_dragContent != null && Keyboard.Modifiers == ModifierKeys.None && m_selection.Count > 1 && m_selection.Contains(m_dragContent))
 				SetSelection(new ActionContent[] { m_dragContent });
 			m_dragContent = null;
 		}
