@@ -54,7 +54,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the variable to add to..
+        ///   Looks up a localized string similar to Set the variable to add to.
         /// </summary>
         public static string AddSubtract_ExpressionSet {
             get {
@@ -63,7 +63,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Only a number can be added to or subtracted from..
+        ///   Looks up a localized string similar to Only a number can be added to or subtracted from.
         /// </summary>
         public static string AddSubtract_Numeric {
             get {
@@ -90,7 +90,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The command target can be used only in a command's event..
+        ///   Looks up a localized string similar to The command target can be used only in a command's event.
         /// </summary>
         public static string CommandTargetExpression_CmdOnly {
             get {
@@ -99,7 +99,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The compared object is not a target of the command..
+        ///   Looks up a localized string similar to The compared object is not a target of the command.
         /// </summary>
         public static string CommandTargetExpression_NotTarget {
             get {
@@ -126,7 +126,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set both sides of the comparison..
+        ///   Looks up a localized string similar to Set both sides of the comparison.
         /// </summary>
         public static string CompareExpression_LeftRight {
             get {
@@ -135,7 +135,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to nil cannot be compared by size..
+        ///   Looks up a localized string similar to nil cannot be compared by size.
         /// </summary>
         public static string CompareExpression_NoNil {
             get {
@@ -144,7 +144,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Texts are compared alphabetically, not as numbers..
+        ///   Looks up a localized string similar to Texts are compared alphabetically, not as numbers.
         /// </summary>
         public static string CompareExpression_StringNotNumber {
             get {
@@ -171,7 +171,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set both the container and the object..
+        ///   Looks up a localized string similar to Set both the container and the object.
         /// </summary>
         public static string ContainsExpression_ContanerAndItem {
             get {
@@ -198,7 +198,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Button 2 has a text, but button 1 has none..
+        ///   Looks up a localized string similar to Button 2 has a text, but button 1 has none.
         /// </summary>
         public static string Dialog_Button12 {
             get {
@@ -234,7 +234,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the function to call..
+        ///   Looks up a localized string similar to Set the function to call.
         /// </summary>
         public static string FunctionAction_FunctionSet {
             get {
@@ -279,7 +279,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The condition is not a true/false value..
+        ///   Looks up a localized string similar to The condition is not a true/false value.
         /// </summary>
         public static string IfElseBranch_BooleanCondition {
             get {
@@ -306,7 +306,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Only the last branch may have no condition..
+        ///   Looks up a localized string similar to Only the last branch may have no condition.
         /// </summary>
         public static string IfElseBranch_MissingCondition {
             get {
@@ -333,7 +333,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The input answer can be used only in an input's event..
+        ///   Looks up a localized string similar to The input answer can be used only in an input's event.
         /// </summary>
         public static string InputAnswerExpression_InputOnly {
             get {
@@ -378,7 +378,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the input to show..
+        ///   Looks up a localized string similar to Set the input to show.
         /// </summary>
         public static string Input_InputSet {
             get {
@@ -387,7 +387,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The text is not a text value..
+        ///   Looks up a localized string similar to The text is not a text value.
         /// </summary>
         public static string MessageActionBase_InvalidText {
             get {
@@ -396,7 +396,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the text of the message..
+        ///   Looks up a localized string similar to Set the text of the message.
         /// </summary>
         public static string MessageActionBase_SetText {
             get {
@@ -405,7 +405,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The text is too long; some players show at most 900 characters..
+        ///   Looks up a localized string similar to The text is too long; some players show at most 900 characters.
         /// </summary>
         public static string MessageActionBase_TooLong {
             get {
@@ -432,7 +432,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The message button can be used only in the button action of a message or dialog..
+        ///   Looks up a localized string similar to The message button can be used only in the button action of a message or dialog.
         /// </summary>
         public static string MessageBoxButtonExpression_MessageOnly {
             get {
@@ -441,7 +441,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Button 2 has a text, but button 1 has none..
+        ///   Looks up a localized string similar to Button 2 has a text, but button 1 has none.
         /// </summary>
         public static string MessageBox_Button12 {
             get {
@@ -459,7 +459,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the object to move..
+        ///   Looks up a localized string similar to Set the object to move.
         /// </summary>
         public static string MoveAction_MovedSet {
             get {
@@ -513,7 +513,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The media is not a sound..
+        ///   Looks up a localized string similar to The media is not a sound.
         /// </summary>
         public static string PlayAudio_MediumSound {
             get {
@@ -522,7 +522,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the sound to play..
+        ///   Looks up a localized string similar to Set the sound to play.
         /// </summary>
         public static string PlayAudio_SoundSet {
             get {
@@ -585,7 +585,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The value cannot be changed; it is read-only..
+        ///   Looks up a localized string similar to The value cannot be changed; it is read-only.
         /// </summary>
         public static string Set_LeftReadonly {
             get {
@@ -594,7 +594,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set both what to change and the new value..
+        ///   Looks up a localized string similar to Set both what to change and the new value.
         /// </summary>
         public static string Set_LeftRight {
             get {
@@ -621,7 +621,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the object whose details to show..
+        ///   Looks up a localized string similar to Set the object whose details to show.
         /// </summary>
         public static string ShowDetailScreen_TargetSet {
             get {
@@ -639,7 +639,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Some players have problems showing the locations screen..
+        ///   Looks up a localized string similar to Some players have problems showing the locations screen.
         /// </summary>
         public static string ShowScreenProblems {
             get {
@@ -666,7 +666,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Write the Lua expression..
+        ///   Looks up a localized string similar to Write the Lua expression.
         /// </summary>
         public static string SnippetExpression_ExpressionSet {
             get {
@@ -675,7 +675,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Write the Lua code..
+        ///   Looks up a localized string similar to Write the Lua code.
         /// </summary>
         public static string Snippet_CodeSet {
             get {
@@ -711,7 +711,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the timer..
+        ///   Looks up a localized string similar to Set the timer.
         /// </summary>
         public static string TimerActionBase_TimerSet {
             get {
@@ -765,7 +765,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the zone..
+        ///   Looks up a localized string similar to Set the zone.
         /// </summary>
         public static string ZoneDistanceExpression_ZoneSet {
             get {
@@ -774,7 +774,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add at least one expression..
+        ///   Looks up a localized string similar to Add at least one expression.
         /// </summary>
         public static string _AtLeastOneExpression {
             get {
@@ -783,7 +783,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add at least two expressions..
+        ///   Looks up a localized string similar to Add at least two expressions.
         /// </summary>
         public static string _AtLeastTwoExpressions {
             get {
@@ -792,7 +792,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The expression is not a true/false value..
+        ///   Looks up a localized string similar to The expression is not a true/false value.
         /// </summary>
         public static string _BooleanConvertible {
             get {
@@ -801,7 +801,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The expression cannot be converted to a number..
+        ///   Looks up a localized string similar to The expression cannot be converted to a number.
         /// </summary>
         public static string _NumberConvertible {
             get {
@@ -810,7 +810,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The expression is not a number..
+        ///   Looks up a localized string similar to The expression is not a number.
         /// </summary>
         public static string _NumberStrict {
             get {
@@ -819,7 +819,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The right side is not a true/false value..
+        ///   Looks up a localized string similar to The right side is not a true/false value.
         /// </summary>
         public static string _RightBooleanConvertible {
             get {
@@ -828,7 +828,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The right side cannot be converted to the type of the left side..
+        ///   Looks up a localized string similar to The right side cannot be converted to the type of the left side.
         /// </summary>
         public static string _RightLeftConvertible {
             get {
@@ -837,7 +837,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The right side cannot be converted to a number..
+        ///   Looks up a localized string similar to The right side cannot be converted to a number.
         /// </summary>
         public static string _RightNumberConvertible {
             get {
@@ -846,7 +846,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The right side cannot be converted to a text..
+        ///   Looks up a localized string similar to The right side cannot be converted to a text.
         /// </summary>
         public static string _RightStringConvertible {
             get {
@@ -855,7 +855,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The expression cannot be converted to a text..
+        ///   Looks up a localized string similar to The expression cannot be converted to a text.
         /// </summary>
         public static string _StringConvertible {
             get {
@@ -864,7 +864,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A window shown earlier in this event will be covered by this one..
+        ///   Looks up a localized string similar to A window shown earlier in this event will be covered by this one.
         /// </summary>
         public static string _WindowOverlap {
             get {

@@ -90,7 +90,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge must be visible..
+        ///   Looks up a localized string similar to The cartridge must be visible.
         /// </summary>
         public static string Cartridge_VisibleSet {
             get {
@@ -135,7 +135,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set the name..
+        ///   Looks up a localized string similar to Set the name.
         /// </summary>
         public static string Object_NameSet {
             get {
@@ -234,7 +234,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge has no characters..
+        ///   Looks up a localized string similar to The cartridge has no characters.
         /// </summary>
         public static string WigoCurrentCharacter_NoCharacters {
             get {
@@ -243,7 +243,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge has no inputs..
+        ///   Looks up a localized string similar to The cartridge has no inputs.
         /// </summary>
         public static string WigoCurrentInput_NoInputs {
             get {
@@ -252,7 +252,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge has no items..
+        ///   Looks up a localized string similar to The cartridge has no items.
         /// </summary>
         public static string WigoCurrentItem_NoItems {
             get {
@@ -261,7 +261,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge has no tasks..
+        ///   Looks up a localized string similar to The cartridge has no tasks.
         /// </summary>
         public static string WigoCurrentTask_NoTasks {
             get {
@@ -270,7 +270,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge has no timers..
+        ///   Looks up a localized string similar to The cartridge has no timers.
         /// </summary>
         public static string WigoCurrentTimer_NoTimers {
             get {
@@ -279,7 +279,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The cartridge has no zones..
+        ///   Looks up a localized string similar to The cartridge has no zones.
         /// </summary>
         public static string WigoCurrentZone_NoZones {
             get {
@@ -414,7 +414,7 @@ namespace LorroRex.Urwigo.Localization {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A zone needs at least 3 points..
+        ///   Looks up a localized string similar to A zone needs at least 3 points.
         /// </summary>
         public static string Zone_MinimumPoints {
             get {

@@ -63,7 +63,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The Wherigo emulator could not be started..
+        ///   Looks up a localized string similar to The Wherigo emulator could not be started.
         /// </summary>
         public static string CartridgePlayer_PlayerError {
             get {
@@ -81,7 +81,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Set your Wherigo.com user name and password in the settings to compile online..
+        ///   Looks up a localized string similar to Set your Wherigo.com user name and password in the settings to compile online.
         /// </summary>
         public static string SetOnlineAccount {
             get {
@@ -153,7 +153,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Some media files could not be copied into the project folder..
+        ///   Looks up a localized string similar to Some media files could not be copied into the project folder.
         /// </summary>
         public static string _CopyError {
             get {
@@ -216,7 +216,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The Wherigo Builder cartridge could not be imported..
+        ///   Looks up a localized string similar to The Wherigo Builder cartridge could not be imported.
         /// </summary>
         public static string _ImportBuilderCartridgeError {
             get {
@@ -225,7 +225,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The Wherigo Builder cartridge could not be imported..
+        ///   Looks up a localized string similar to The Wherigo Builder cartridge could not be imported.
         /// </summary>
         public static string _ImportBuilderCartridgeErrorDetailed {
             get {
@@ -261,7 +261,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The project could not be opened..
+        ///   Looks up a localized string similar to The project could not be opened.
         /// </summary>
         public static string _OpenProjectError {
             get {
@@ -297,7 +297,7 @@ namespace LorroRex.Urwigo.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The project has errors and cannot be run. See the error list..
+        ///   Looks up a localized string similar to The project has errors and cannot be run. See the error list.
         /// </summary>
         public static string _ProjectCannotRun {
             get {
