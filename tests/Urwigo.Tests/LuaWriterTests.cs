@@ -97,7 +97,11 @@ namespace Urwigo.Tests
 			chunk.Statements.Add(new LuaLineComment(" Media --"));
 			chunk.Statements.Add(new LuaSnippetStatement());
 			chunk.Statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression(N("require"), null, V("Wherigo"))));
-			Assert.Equal("-- Media --\n\nrequire(\"Wherigo\")\n", Text(chunk));
+			chunk.Statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression(V("s"), "upper")));
+			// a statement beginning with ( gets a ; unless no statement precedes it
+			Assert.Equal("-- Media --\n\nrequire(\"Wherigo\")\n;(\"s\"):upper()\n", Text(chunk));
+			chunk.Statements.RemoveAt(2);
+			Assert.Equal("-- Media --\n\n(\"s\"):upper()\n", Text(chunk));
 		}
 
 		[Fact]

@@ -30,6 +30,14 @@ namespace LorroRex.LuaParser.Dom
 			get { return false; }
 		}
 
+		/// <summary>
+		/// Whether the written expression begins with <c>(</c> (a statement beginning so may need a <c>;</c> before it).
+		/// </summary>
+		internal virtual bool StartsWithParenthesis
+		{
+			get { return false; }
+		}
+
 		internal abstract void Write(LuaWriter writer);
 
 		/// <summary>
@@ -176,6 +184,11 @@ namespace LorroRex.LuaParser.Dom
 			get { return IsPath; }
 		}
 
+		internal override bool StartsWithParenthesis
+		{
+			get { return Code != null && Code.TrimStart().StartsWith("(", StringComparison.Ordinal); }
+		}
+
 		internal override void Write(LuaWriter writer)
 		{
 			writer.Write(Code);
@@ -216,6 +229,11 @@ namespace LorroRex.LuaParser.Dom
 		internal override bool IsPrefix
 		{
 			get { return true; }
+		}
+
+		internal override bool StartsWithParenthesis
+		{
+			get { return LuaWriter.StartsWithParenthesis(Expression); }
 		}
 
 		/// <inheritdoc/>
@@ -259,6 +277,11 @@ namespace LorroRex.LuaParser.Dom
 		internal override bool IsPrefix
 		{
 			get { return true; }
+		}
+
+		internal override bool StartsWithParenthesis
+		{
+			get { return LuaWriter.StartsWithParenthesis(Expression); }
 		}
 
 		/// <inheritdoc/>
@@ -339,6 +362,11 @@ namespace LorroRex.LuaParser.Dom
 		internal override bool IsPrefix
 		{
 			get { return true; }
+		}
+
+		internal override bool StartsWithParenthesis
+		{
+			get { return LuaWriter.StartsWithParenthesis(Expression); }
 		}
 
 		/// <inheritdoc/>
@@ -463,14 +491,6 @@ namespace LorroRex.LuaParser.Dom
 		public IEnumerable<IList> GetNestedExpressions()
 		{
 			return LuaSlot.Of(Key, v => Key = v).Concat(LuaSlot.Of(Value, v => Value = v));
-		}
-
-		/// <summary>
-		/// Returns the Lua source text of the field.
-		/// </summary>
-		public override string ToString()
-		{
-			return LuaWriter.Render(Write);
 		}
 
 		internal void Write(LuaWriter writer)

@@ -72,6 +72,9 @@ namespace LorroRex.LuaParser.Dom
 				LuaStatement statement = statements[i];
 				// Lua accepts return only as the last statement of a block
 				bool wrap = statement is LuaReturnStatement && !IsLast(statements, i);
+				// a line beginning with ( would continue a call of the statement before it
+				if(BeginsWithParenthesis(statement) && !IsFirst(statements, i))
+					Write(";");
 				if(wrap)
 					Write("do ");
 				statement.Write(this);
@@ -84,12 +87,42 @@ namespace LorroRex.LuaParser.Dom
 		private static bool IsLast(IList<LuaStatement> statements, int index)
 		{
 			for(int i = index + 1; i < statements.Count; i++)
-			{
-				LuaSnippetStatement snippet = statements[i] as LuaSnippetStatement;
-				if(!(statements[i] is LuaComment) && (snippet == null || !string.IsNullOrWhiteSpace(snippet.Code)))
+				if(!IsBlank(statements[i]))
 					return false;
-			}
 			return true;
+		}
+
+		private static bool IsFirst(IList<LuaStatement> statements, int index)
+		{
+			for(int i = 0; i < index; i++)
+				if(!IsBlank(statements[i]))
+					return false;
+			return true;
+		}
+
+		// comments and empty snippets write no Lua statement
+		private static bool IsBlank(LuaStatement statement)
+		{
+			LuaSnippetStatement snippet = statement as LuaSnippetStatement;
+			return statement is LuaComment || (snippet != null && string.IsNullOrWhiteSpace(snippet.Code));
+		}
+
+		private static bool BeginsWithParenthesis(LuaStatement statement)
+		{
+			LuaExpressionStatement expression = statement as LuaExpressionStatement;
+			if(expression != null)
+				return expression.Expression != null && expression.Expression.StartsWithParenthesis;
+			LuaAssignmentStatement assignment = statement as LuaAssignmentStatement;
+			return assignment != null && !assignment.IsLocal && assignment.Variables.Count > 0
+				&& assignment.Variables[0] != null && assignment.Variables[0].StartsWithParenthesis;
+		}
+
+		/// <summary>
+		/// Whether a prefix written before a suffix begins with <c>(</c>.
+		/// </summary>
+		internal static bool StartsWithParenthesis(LuaExpression prefix)
+		{
+			return prefix == null || !prefix.IsPrefix || prefix.StartsWithParenthesis;
 		}
 
 		/// <summary>
