@@ -76,6 +76,16 @@ namespace LorroRex.LuaParser.Interpreter
 		}
 
 		/// <summary>
+		/// Stores a local variable of a scope: a nil value is kept, so that it hides the parent's field.
+		/// </summary>
+		internal void SetLocal(string name, object value)
+		{
+			if (!m_dictionary.ContainsKey(name))
+				m_keys.Add(name);
+			m_dictionary[name] = value;
+		}
+
+		/// <summary>
 		/// Converts numeric keys to double, as Lua has one number type.
 		/// </summary>
 		public static object NormalizeKey(object key)
