@@ -219,7 +219,11 @@ namespace LorroRex.LuaParser.Grammar
 					return new LuaValueExpression(node.Value) { ForceLongString = node.Text.StartsWith("[", StringComparison.Ordinal) };
 				case LuaNodeType.Vararg: return new LuaName("...") { Node = node };
 				case LuaNodeType.Name: return Name(node);
-				case LuaNodeType.Parenthesized: return new LuaParenthesizedExpression(Expression(c[0]));
+				case LuaNodeType.Parenthesized:
+					// The writer parenthesizes by precedence; only "(f())" and "(...)", which keep one value, need the node.
+					if (c[0].Type == LuaNodeType.Call || c[0].Type == LuaNodeType.MethodCall || c[0].Type == LuaNodeType.Vararg)
+						return new LuaParenthesizedExpression(Expression(c[0]));
+					return Expression(c[0]);
 				case LuaNodeType.Member: return new LuaMemberExpression(Expression(c[0]), Name(c[1]));
 				case LuaNodeType.Index: return new LuaIndexExpression(Expression(c[0]), Expression(c[1]));
 				case LuaNodeType.Call:
@@ -245,7 +249,13 @@ namespace LorroRex.LuaParser.Grammar
 						if (field.Type == LuaNodeType.PositionalField)
 							table.Fields.Add(new LuaFieldObject(null, Expression(field.Children[0])));
 						else
-							table.Fields.Add(new LuaFieldObject(field.Type == LuaNodeType.NamedField ? Name(field.Children[0]) : Expression(field.Children[0]), Expression(field.Children[1])));
+						{
+							LuaExpression key = field.Type == LuaNodeType.NamedField ? Name(field.Children[0]) : Expression(field.Children[0]);
+							// "[k] = v" with a variable k: a LuaName key would mean "k = v"
+							if (field.Type == LuaNodeType.IndexedField && key is LuaName)
+								key = new LuaParenthesizedExpression(key);
+							table.Fields.Add(new LuaFieldObject(key, Expression(field.Children[1])));
+						}
 					}
 					return table;
 				}

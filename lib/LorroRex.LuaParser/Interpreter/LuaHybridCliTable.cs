@@ -24,7 +24,11 @@ namespace LorroRex.LuaParser.Interpreter
 		{
 			PropertyInfo property = FindProperty(key);
 			if (property != null && property.CanRead)
-				return property.GetValue(this, null);
+			{
+				object value = property.GetValue(this, null);
+				// Lua has one number type
+				return LuaOperations.IsNumber(value) ? LuaOperations.ToNumber(value) : value;
+			}
 			return m_fields.GetValue(key);
 		}
 

@@ -21,6 +21,9 @@ namespace LorroRex.LuaParser.Interpreter
 
 		private static readonly object[] s_none = new object[0];
 
+		/// <summary>Owner of an assignment target that is a variable, not a field.</summary>
+		private static readonly object s_variable = new object();
+
 		private readonly LuaEvalOptions m_options;
 		private object[] m_returned = s_none;
 
@@ -107,7 +110,7 @@ namespace LorroRex.LuaParser.Interpreter
 				var function = new LuaFunction(parameters, functionStatement.Statements, scope);
 				LuaCollection<LuaName> path = functionStatement.Path;
 				if (functionStatement.Method == null && path.Count == 1)
-					Assign(new KeyValuePair<object, object>(null, path[0].Name), function, scope);
+					Assign(new KeyValuePair<object, object>(s_variable, path[0].Name), function, scope);
 				else
 				{
 					object owner = scope.GetValue(path[0].Name);
@@ -221,12 +224,12 @@ namespace LorroRex.LuaParser.Interpreter
 				return new LuaTreeParser { Options = LuaGrammarParserOptions.RecognizeExpressionStatements }.ParseChunk(LuaParser.Grammar.LuaParser.ParseText(reader));
 		}
 
-		/// <summary>Returns (table, key) for a field target or (null, name) for a variable.</summary>
+		/// <summary>Returns (table, key) for a field target or (s_variable, name) for a variable.</summary>
 		private KeyValuePair<object, object> EvaluateTarget(LuaExpression variable, ILuaContext scope)
 		{
 			var name = variable as LuaName;
 			if (name != null)
-				return new KeyValuePair<object, object>(null, name.Name);
+				return new KeyValuePair<object, object>(s_variable, name.Name);
 			var member = variable as LuaMemberExpression;
 			if (member != null)
 				return new KeyValuePair<object, object>(Evaluate(member.Expression, scope), member.Name.Name);
@@ -238,7 +241,7 @@ namespace LorroRex.LuaParser.Interpreter
 
 		private void Assign(KeyValuePair<object, object> target, object value, ILuaContext scope)
 		{
-			if (target.Key != null)
+			if (target.Key != s_variable)
 			{
 				SetIndex(target.Key, target.Value, value);
 				return;

@@ -30,9 +30,9 @@ namespace LorroRex.LuaParser.Interpreter
 			return "userdata";
 		}
 
-		private static bool IsNumber(object value)
+		internal static bool IsNumber(object value)
 		{
-			return value is double || value is int || value is long || value is float || value is decimal;
+			return value is double || value is int || value is long || value is float || value is decimal || value is short || value is byte;
 		}
 
 		/// <summary>
