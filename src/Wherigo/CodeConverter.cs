@@ -39,7 +39,7 @@ namespace LorroRex.Urwigo.Wherigo
             return null;
         }
 
-        void AddActionFlat<T>(T action, ActionBase added)
+        void AddActionFlat<T>(T action, IExpressionAction added)
             where T : CompositeAction
         {
             if (added is T)
@@ -51,7 +51,7 @@ namespace LorroRex.Urwigo.Wherigo
                     action.AddAction(add);
             }
             else
-                action.AddAction(added);
+                action.AddAction((ActionBase)added);
         }
 
         private WigoObjectBase GetObjectSafe(LuaName name)

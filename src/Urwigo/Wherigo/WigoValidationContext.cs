@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Text;
 using System.Windows;
 using LorroRex.Diagrams;
 using LorroRex.LuaParser.Exceptions;
-using LorroRex.LuaParser.Grammar;
 using LorroRex.Urwigo.Wherigo.Actions;
 
 namespace LorroRex.Urwigo.Wherigo
@@ -194,9 +194,9 @@ namespace LorroRex.Urwigo.Wherigo
             try
             {
                 if (isExpression)
-                    LuaParser.ParseExpressionText(code);
+                    LuaParser.Grammar.LuaParser.ParseExpressionText(new StringReader(code));
                 else
-                    LuaParser.ParseText(code);
+                    LuaParser.Grammar.LuaParser.ParseText(new StringReader(code));
             }
             catch (LuaSyntaxException err)
             {
