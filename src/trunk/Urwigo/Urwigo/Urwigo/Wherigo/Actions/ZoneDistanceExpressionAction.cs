@@ -62,7 +62,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
         {
             get
             {
-                if (Distance == WigoZoneDistance.Proximity)
+                if (Distance == WigoZoneDistance.Value)
                 {
                     return typeof(double);
                 }
@@ -128,7 +128,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
         public LuaExpression GetLuaExpression(WigoLuaExportContext context)
         {
-            if (Distance == WigoZoneDistance.Proximity)
+            if (Distance == WigoZoneDistance.Value)
             {
                 // Wherigo.VectorToPoint(Player.ObjectLocation, zone.OriginalPoint):GetValue(units)
                 var playerLocation = new LuaMemberExpression(new LuaName("Wherigo"), new LuaName("VectorToPoint"));
