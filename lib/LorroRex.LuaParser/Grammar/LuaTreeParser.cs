@@ -262,6 +262,9 @@ namespace LorroRex.LuaParser.Grammar
 				case LuaNodeType.Binary:
 					return new LuaBinaryExpression(Expression(c[0]), s_binary[node.Text], Expression(c[1]));
 				case LuaNodeType.Unary:
+					// a negative number literal is one value, as the exporters write it
+					if (node.Text == "-" && c[0].Type == LuaNodeType.Number)
+						return new LuaValueExpression(-(double)c[0].Value);
 					return new LuaUnaryExpression(node.Text == "not" ? LuaUnaryOperator.Not : node.Text == "#" ? LuaUnaryOperator.Length : LuaUnaryOperator.Negate, Expression(c[0]));
 			}
 			throw new LuaSyntaxException(node.Line, node.CharPositionInLine, "expression expected instead of " + node.Type);
