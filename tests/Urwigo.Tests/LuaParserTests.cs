@@ -73,6 +73,8 @@ namespace Urwigo.Tests
 			Assert.Null(((LuaIfStatement)Parse("if a then end").Statements[0]).Else);
 			// without the option a call statement is kept as its text
 			Assert.IsType<LuaSnippetStatement>(new LuaTreeParser().ParseChunk(LuaParser.ParseText(new StringReader("f(1)"))).Statements[0]);
+			Assert.Equal("a.b[\"c\"] + -2", ParseExpression("(a.b['c']) + -2").ToString());
+			Assert.Throws<LuaSyntaxException>(() => ParseExpression("a, b"));
 		}
 
 		[Theory]
@@ -89,7 +91,6 @@ namespace Urwigo.Tests
 			Assert.Equal(column, error.CharPositionInLine);
 			Assert.Equal(description, error.Description);
 			Assert.Equal(string.Format("line {0}, column {1}: {2}", line, column + 1, description), error.Message);
-			Assert.Throws<LuaSyntaxException>(() => LuaParser.ParseExpressionText(new StringReader("a +")));
 		}
 
 		public enum Activity { None, TourGuide }

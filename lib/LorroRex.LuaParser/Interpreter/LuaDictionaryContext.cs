@@ -48,7 +48,7 @@ namespace LorroRex.LuaParser.Interpreter
 		}
 
 		/// <inheritdoc/>
-		public object GetValue(object key)
+		public virtual object GetValue(object key)
 		{
 			object value;
 			if (key != null && m_dictionary.TryGetValue(NormalizeKey(key), out value))
@@ -57,7 +57,7 @@ namespace LorroRex.LuaParser.Interpreter
 		}
 
 		/// <inheritdoc/>
-		public void SetValue(object key, object value)
+		public virtual void SetValue(object key, object value)
 		{
 			if (key == null)
 				throw new System.ArgumentNullException("key", "table index is nil");
