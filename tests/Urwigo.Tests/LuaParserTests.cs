@@ -35,6 +35,7 @@ namespace Urwigo.Tests
 				"local c",
 				"function obj.tbl:OnEnter(p, ...) return p, ... end",
 				"local function f() end",
+				"(f())()",
 				"x, y[1], z.w = #t, -a ^ 2, not (a or b) and (a - b) - c",
 				"t = {1, [k] = [[long]]; name = function(action) end, o:m{2}, f\"s\"}",
 				"if a == 1 then do end elseif a ~= b then print(a .. (b .. c)) else end",
@@ -49,6 +50,7 @@ namespace Urwigo.Tests
 				"local c",
 				"function obj.tbl:OnEnter(p, ...)", "\treturn p, ...", "end",
 				"local function f()", "end",
+				";(f())()",
 				"x, y[1], z.w = #t, -a ^ 2, not (a or b) and a - b - c",
 				"t = {1, [(k)] = [[long]], name = function(action)", "end, o:m({2}), f(\"s\")}",
 				"if a == 1 then", "\tdo", "\tend", "elseif a ~= b then", "\tprint(a .. b .. c)", "else", "end",
@@ -64,10 +66,10 @@ namespace Urwigo.Tests
 			Assert.Equal(13, function.Path[1].Node.CharPositionInLine);
 			var call = (LuaFunctionCallExpression)((LuaExpressionStatement)chunk.Statements[2]).Expression;
 			Assert.Equal("Wherigo", ((LuaValueExpression)call.Args.Single()).Value);
-			var table = (LuaTableConstructorExpression)((LuaAssignmentStatement)chunk.Statements[8]).Expressions[0];
+			var table = (LuaTableConstructorExpression)((LuaAssignmentStatement)chunk.Statements[9]).Expressions[0];
 			Assert.Equal(new[] { null, "LuaParenthesizedExpression", "LuaName", null, null }, table.Fields.Select(f => f.Key == null ? null : f.Key.GetType().Name));
 			Assert.Equal(1.0, ((LuaValueExpression)table.Fields[0].Value).Value);
-			var ifStatement = (LuaIfStatement)chunk.Statements[9];
+			var ifStatement = (LuaIfStatement)chunk.Statements[10];
 			Assert.Single(ifStatement.ElseIfs);
 			Assert.Empty(ifStatement.Else);
 			Assert.Null(((LuaIfStatement)Parse("if a then end").Statements[0]).Else);

@@ -242,6 +242,11 @@ namespace LorroRex.LuaParser.Dom
 			get { return true; }
 		}
 
+		internal override bool StartsWithParenthesis
+		{
+			get { return true; }
+		}
+
 		/// <inheritdoc/>
 		public IEnumerable<IList> GetNestedExpressions()
 		{

@@ -100,7 +100,7 @@ namespace LorroRex.LuaParser.Grammar
 	/// <summary>
 	/// Node of the parse tree made by <see cref="LuaParser"/>, with its source position.
 	/// </summary>
-	public class LuaNode
+	public partial class LuaNode
 	{
 		/// <summary>
 		/// Gets the kind of the node.
