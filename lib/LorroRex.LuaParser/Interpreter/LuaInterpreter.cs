@@ -277,8 +277,9 @@ namespace LorroRex.LuaParser.Interpreter
 			{
 				return Evaluate(expression, scope);
 			}
-			catch (Exception e) when (e is LuaException || e is InvalidOperationException || e is InvalidCastException)
+			catch (Exception)
 			{
+				// unresolvable without running code
 				return null;
 			}
 		}
