@@ -14,7 +14,7 @@ namespace LorroRex.Wpf
 	{
 		/// <summary>
 		/// Finds the nearest element of type <typeparamref name="T"/>, starting with <paramref name="d"/> itself and going up
-		/// the visual tree (the logical tree for elements that are not visuals).
+		/// the visual tree (else the logical tree, else the templated parent).
 		/// </summary>
 		/// <typeparam name="T">Type of the wanted element.</typeparam>
 		/// <param name="d">Element to start from.</param>
@@ -93,7 +93,12 @@ namespace LorroRex.Wpf
 				if (parent != null)
 					return parent;
 			}
-			return LogicalTreeHelper.GetParent(d);
+			DependencyObject logical = LogicalTreeHelper.GetParent(d);
+			if (logical != null)
+				return logical;
+			// An element of a template that is not connected yet: continue at the element the template is applied to.
+			FrameworkElement element = d as FrameworkElement;
+			return element == null ? null : element.TemplatedParent;
 		}
 
 		private sealed class Win32Window : System.Windows.Forms.IWin32Window

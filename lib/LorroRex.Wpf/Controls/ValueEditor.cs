@@ -9,10 +9,11 @@ using System.Windows.Data;
 namespace LorroRex.Wpf.Controls
 {
 	/// <summary>
-	/// Edits a <see cref="Value"/> of a given <see cref="Type"/> with an editor chosen for the type: a data template for
-	/// the type from the resources, else a check box (bool), a combo box (enums) or a text box (types converted from
-	/// text). The editor's data context is the ValueEditor, so templates bind <c>Value</c>. Without an editor the value is
-	/// shown as text.
+	/// Edits a <see cref="Value"/> of a given <see cref="Type"/> with an editor chosen for the type: a data template found
+	/// in the resources under the key
+	/// <c>{ComponentResourceKey TypeInTargetAssembly={x:Type ValueEditor}, ResourceId={x:Type T}}</c>, else a check box
+	/// (bool), a combo box (enums) or a text box (types converted from text). The editor's data context is the ValueEditor, so templates bind <c>Value</c>. Without an
+	/// editor the value is shown as text.
 	/// </summary>
 	public class ValueEditor : ContentControl
 	{
@@ -99,7 +100,7 @@ namespace LorroRex.Wpf.Controls
 		{
 			if (type == null)
 				return null;
-			DataTemplate template = TryFindResource(new DataTemplateKey(type)) as DataTemplate;
+			DataTemplate template = TryFindResource(new ComponentResourceKey(typeof(ValueEditor), type)) as DataTemplate;
 			if (template != null)
 				return template;
 
