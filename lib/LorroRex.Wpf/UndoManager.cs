@@ -17,6 +17,8 @@ namespace LorroRex.Wpf
 		private static int m_suppressed;
 		private static bool m_replaying;
 		private static bool m_lastGroupEmpty;
+		private static DependencyObject m_clearingObject;
+		private static DependencyProperty m_clearingProperty;
 
 		/// <summary>
 		/// Gets whether there is a step to undo (the document has unsaved changes).
@@ -106,28 +108,34 @@ namespace LorroRex.Wpf
 		public static void ClearValueUndoable(DependencyObject d, DependencyProperty dp)
 		{
 			object old = d.ReadLocalValue(dp);
-			m_suppressed++;
+			if (old == DependencyProperty.UnsetValue)
+				return;
+			Record(new ClearValueAction(d, dp, old));
+			m_clearingObject = d;
+			m_clearingProperty = dp;
 			try
 			{
 				d.ClearValue(dp);
 			}
 			finally
 			{
-				m_suppressed--;
+				m_clearingObject = null;
+				m_clearingProperty = null;
 			}
-			if (old != DependencyProperty.UnsetValue)
-				Record(new ClearValueAction(d, dp, old));
 		}
 
 		/// <summary>
 		/// Records a change of a dependency property; usable as <see cref="PropertyChangedCallback"/>.
-		/// Read-only properties are not recorded.
+		/// Read-only properties and values set by bindings are not recorded.
 		/// </summary>
 		/// <param name="d">The changed object.</param>
 		/// <param name="e">The change.</param>
 		public static void DependencyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-			if (!IsRecording || e.Property.ReadOnly)
+			if (!IsRecording || e.Property.ReadOnly || (d == m_clearingObject && e.Property == m_clearingProperty))
+				return;
+			// A value driven by a binding is recorded at the binding's source.
+			if (DependencyPropertyHelper.GetValueSource(d, e.Property).IsExpression)
 				return;
 			Record(new ValueChangeAction(d, e.Property, e.OldValue, e.NewValue));
 		}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -95,9 +96,9 @@ namespace LorroRex.Wpf.Controls
 			List<EditablePropertyInfo> rows = new List<EditablePropertyInfo>();
 			if (objects.Length > 0)
 			{
-				// The properties of the first object that every other object has too, in the first object's order.
+				// The properties of the first object that every other object has too, those of base classes first.
 				List<List<EditablePropertyInfo>> perObject = objects.Select(x => EditablePropertyInfoProvider.GetData(this, x).ToList()).ToList();
-				foreach (EditablePropertyInfo first in perObject[0])
+				foreach (EditablePropertyInfo first in perObject[0].OrderBy(x => Depth(x.Property.ComponentType)))
 				{
 					List<EditablePropertyInfo> same = new List<EditablePropertyInfo> { first };
 					foreach (List<EditablePropertyInfo> other in perObject.Skip(1))
@@ -119,6 +120,14 @@ namespace LorroRex.Wpf.Controls
 
 			if (IsLoaded)
 				Attach(true);
+		}
+
+		private static int Depth(Type type)
+		{
+			int depth = 0;
+			for (; type != null; type = type.BaseType)
+				depth++;
+			return depth;
 		}
 
 		private void Attach(bool attached)
