@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Threading;
 
 namespace LorroRex.Wpf
 {
@@ -225,7 +226,12 @@ namespace LorroRex.Wpf
 			if (group.Actions.Count > 0)
 				Push(group);
 			else if (IsRecording)
+			{
+				// An Undo() right after the group (a cancelled dialog) reverts the empty group, not the step before it;
+				// once the current dispatcher operation is over, a later Undo() reverts the previous step again.
 				m_lastGroupEmpty = true;
+				Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(delegate { m_lastGroupEmpty = false; }));
+			}
 		}
 
 		/// <summary>Disposable that runs its end action once.</summary>
