@@ -1422,16 +1422,19 @@ context.GetName(Icon).Name)));
                 if (line == startLine)
                 {
                     copy = true;
+                    writer.WriteLine();
                     continue;
                 }
                 else if (line == endLine)
                 {
                     copy = false;
+                    writer.WriteLine();
                     continue;
                 }
                 else if (copy)
                 {
                     extractedWriter.WriteLine(line);
+                    writer.WriteLine();
                     continue;
                 }
                 else
@@ -1711,7 +1714,7 @@ context.GetName(Icon).Name)));
                     if (item.Container != null)
                     {
                         inventory.ObjectLocation = new WigoObjectLocation(
-                            (IWigoContainer)lookupObject[item.Container.Id],
+                            item.Container is PlayerObject ? Player : (IWigoContainer)lookupObject[item.Container.Id],
                             item.ObjectLocation == null ? default(WigoCoordinate?) : new WigoCoordinate(item.ObjectLocation.X, item.ObjectLocation.Y));
                     }
                 }
