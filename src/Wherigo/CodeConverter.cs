@@ -445,7 +445,7 @@ namespace LorroRex.Urwigo.Wherigo
                                                     break;
 
                                                 var statements = func.Statements;
-                                                if (statements[0] is LuaIfStatement)
+                                                if (statements.Count > 0 && statements[0] is LuaIfStatement)
                                                 {
                                                     statements = ((LuaIfStatement)func.Statements[0]).Statements;
                                                     messageBox.SkipCancel = true;
