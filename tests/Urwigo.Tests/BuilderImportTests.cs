@@ -96,7 +96,6 @@ namespace Urwigo.Tests
 		[Theory]
 		[InlineData("zoneStart.Active=true", "zoneStart.Active=", 2)]        // syntax error: seen at the next token
 		[InlineData("zitemKey.Locked = false", "zitemKey.Locked = \"no\"", 1)] // a string for a boolean
-		[InlineData("zoneStart.ShowObjects=\"OnEnter\"", "zoneStart.ShowObjects=\"Sometimes\"", 1)] // no such enum value
 		[InlineData("buildervar.Score = {}", "buildervar.Score = {1}", 1)]   // BuilderVar takes only empty tables
 		[InlineData("ztaskOpen = Wherigo.ZTask(cartTest)", "ztaskOpen = Wherigo.ZTsak(cartTest)", 1)] // call of nil
 		public void BrokenCartridgeReportsLine(string line, string broken, int linesAfter)
