@@ -48,7 +48,7 @@ namespace LorroRex.LuaParser.Interpreter
 		}
 
 		/// <inheritdoc/>
-		public object GetValue(object key)
+		public virtual object GetValue(object key)
 		{
 			object value;
 			if (key != null && m_dictionary.TryGetValue(NormalizeKey(key), out value))
@@ -57,7 +57,7 @@ namespace LorroRex.LuaParser.Interpreter
 		}
 
 		/// <inheritdoc/>
-		public void SetValue(object key, object value)
+		public virtual void SetValue(object key, object value)
 		{
 			if (key == null)
 				throw new System.ArgumentNullException("key", "table index is nil");
@@ -73,6 +73,16 @@ namespace LorroRex.LuaParser.Interpreter
 					m_keys.Add(key);
 				m_dictionary[key] = value;
 			}
+		}
+
+		/// <summary>
+		/// Stores a local variable of a scope: a nil value is kept, so that it hides the parent's field.
+		/// </summary>
+		internal void SetLocal(string name, object value)
+		{
+			if (!m_dictionary.ContainsKey(name))
+				m_keys.Add(name);
+			m_dictionary[name] = value;
 		}
 
 		/// <summary>
