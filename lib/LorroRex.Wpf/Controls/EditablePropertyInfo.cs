@@ -60,7 +60,7 @@ namespace LorroRex.Wpf.Controls
 		{
 			get
 			{
-				string text = LocalizationManager.Instance.GetPropertyText(m_components[0].GetType(), m_property.Name, "_Description")
+				string text = LocalizationManager.Instance.GetPropertyText(m_components[0].GetType(), m_property.Name, ".Description")
 					?? m_property.Description;
 				return string.IsNullOrEmpty(text) ? null : text;
 			}

@@ -32,7 +32,7 @@ namespace LorroRex.Wpf.Controls
 			LocalizationManager localization = LocalizationManager.Instance;
 			if (editor != null && localization.HasResources)
 				properties = properties.Where(x => localization.GetPropertyText(value.GetType(), x.Name, null) != null
-					|| localization.GetPropertyText(value.GetType(), x.Name, "_Description") != null).ToList();
+					|| localization.GetPropertyText(value.GetType(), x.Name, ".Description") != null).ToList();
 
 			return properties.Select(x => new EditablePropertyInfo(new[] { x }, new[] { value })).ToList();
 		}

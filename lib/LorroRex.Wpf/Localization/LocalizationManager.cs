@@ -10,7 +10,7 @@ namespace LorroRex.Wpf.Localization
 {
 	/// <summary>
 	/// Holds the user interface culture and the resource managers that localize property names and descriptions
-	/// (key <c>Type_Property</c> and <c>Type_Property_Description</c>, looked up along the base types).
+	/// (key <c>Type.Property</c> and <c>Type.Property.Description</c>, looked up along the base types).
 	/// </summary>
 	public class LocalizationManager : INotifyPropertyChanged
 	{
@@ -93,14 +93,14 @@ namespace LorroRex.Wpf.Localization
 		}
 
 		/// <summary>
-		/// Gets the localized text of a property (<paramref name="suffix"/> null: its name, "_Description": its description),
+		/// Gets the localized text of a property (<paramref name="suffix"/> null: its name, ".Description": its description),
 		/// searching the keys of <paramref name="type"/> and its base types; null if there is none.
 		/// </summary>
 		internal string GetPropertyText(Type type, string propertyName, string suffix)
 		{
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 			{
-				string text = GetString(t.Name + "_" + propertyName + suffix);
+				string text = GetString(t.Name + "." + propertyName + suffix);
 				if (text != null)
 					return text;
 			}
