@@ -25,7 +25,10 @@ namespace LorroRex.Urwigo
 		{
 			string binaryFilename = Path.Combine( Directory.CreateDirectory( Path.Combine( cartridge.GetCartridgeDirectory() ?? Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("D") ) ).FullName, "cartridge.gwc" );
 			if( !Build( cartridge, DeviceType.win32, binaryFilename, !Settings.Default.RunEmulatorProtection ) )
+			{
+				Close();
 				return false;
+			}
 		
 
 			try
