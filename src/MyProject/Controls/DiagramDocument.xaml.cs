@@ -186,6 +186,7 @@ namespace LorroRex.Urwigo.Controls
                 Target = targetObject,
                 Action = action
             };
+            this.designer.RootAction = this.DisplayRootAction;
         }
     }
 }
