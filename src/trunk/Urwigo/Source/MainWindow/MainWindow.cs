@@ -550,6 +550,7 @@ namespace LorroRex.Urwigo
 		bool SaveCartridge(bool saveAs)
 		{
 			bool saved;
+			string mediaDirectory = Cartridge.Filename == null ? null : Path.GetDirectoryName(Path.GetFullPath(Cartridge.Filename));
 			while (true)
 			{
 				if (saveAs || Cartridge.Filename == null)
@@ -580,7 +581,7 @@ namespace LorroRex.Urwigo
 						}
 					}
 								
-					MakeMediaRelative(copy);
+					MakeMediaRelative(copy, mediaDirectory);
 				}			
 				
 				try
@@ -608,12 +609,12 @@ namespace LorroRex.Urwigo
 
         public delegate bool? MakeRelativeCallback();
 
-        void MakeMediaRelative(bool copy)
+        void MakeMediaRelative(bool copy, string mediaDirectory)
         {
             bool failed = false;
             MakeRelativeCallback callback = null;
 
-            string filepath = Path.GetDirectoryName(Path.GetFullPath(Cartridge.Filename));
+            string filepath = mediaDirectory ?? Path.GetDirectoryName(Path.GetFullPath(Cartridge.Filename));
 
             foreach (WigoMedia media in Cartridge.Media)
             {
