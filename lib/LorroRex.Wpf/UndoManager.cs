@@ -18,6 +18,7 @@ namespace LorroRex.Wpf
 		private static int m_suppressed;
 		private static bool m_replaying;
 		private static bool m_lastGroupEmpty;
+		private static int m_recordedCount;
 		private static DependencyObject m_clearingObject;
 		private static DependencyProperty m_clearingProperty;
 
@@ -43,6 +44,15 @@ namespace LorroRex.Wpf
 		internal static bool IsRecording
 		{
 			get { return m_suppressed == 0 && !m_replaying; }
+		}
+
+		/// <summary>
+		/// Gets how many actions have been recorded so far: compared before and after a change, it tells whether the
+		/// change recorded itself.
+		/// </summary>
+		internal static int RecordedCount
+		{
+			get { return m_recordedCount; }
 		}
 
 		/// <summary>
@@ -200,6 +210,7 @@ namespace LorroRex.Wpf
 		{
 			if (!IsRecording)
 				return;
+			m_recordedCount++;
 			if (m_group != null)
 				m_group.Actions.Add(action);
 			else

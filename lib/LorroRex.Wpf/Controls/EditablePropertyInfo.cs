@@ -100,8 +100,16 @@ namespace LorroRex.Wpf.Controls
 				using (UndoManager.BeginGroup(DisplayName))
 				{
 					for (int i = 0; i < m_components.Length; i++)
-						if (!Equals(value, m_descriptors[i].GetValue(m_components[i])))
-							m_descriptors[i].SetValue(m_components[i], value);
+					{
+						object old = m_descriptors[i].GetValue(m_components[i]);
+						if (Equals(value, old))
+							continue;
+						int recorded = UndoManager.RecordedCount;
+						m_descriptors[i].SetValue(m_components[i], value);
+						// A property that records none of its changes itself is recorded here.
+						if (UndoManager.RecordedCount == recorded)
+							UndoManager.Add(new SetValueAction(m_descriptors[i], m_components[i], old, value), true);
+					}
 				}
 				OnValueChanged(this, EventArgs.Empty);
 			}
@@ -158,6 +166,38 @@ namespace LorroRex.Wpf.Controls
 			PropertyChangedEventHandler handler = PropertyChanged;
 			if (handler != null)
 				handler(this, new PropertyChangedEventArgs("Value"));
+		}
+
+		/// <summary>A recorded change of a property value made through its descriptor.</summary>
+		private sealed class SetValueAction : IUndoManagerAction
+		{
+			private readonly PropertyDescriptor m_descriptor;
+			private readonly object m_component;
+			private readonly object m_oldValue;
+			private readonly object m_newValue;
+
+			public SetValueAction(PropertyDescriptor descriptor, object component, object oldValue, object newValue)
+			{
+				m_descriptor = descriptor;
+				m_component = component;
+				m_oldValue = oldValue;
+				m_newValue = newValue;
+			}
+
+			public string Name
+			{
+				get { return m_descriptor.DisplayName; }
+			}
+
+			public void Execute()
+			{
+				m_descriptor.SetValue(m_component, m_newValue);
+			}
+
+			public void Unexecute()
+			{
+				m_descriptor.SetValue(m_component, m_oldValue);
+			}
 		}
 	}
 }
