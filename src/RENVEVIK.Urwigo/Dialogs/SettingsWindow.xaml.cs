@@ -87,6 +87,7 @@ namespace LorroRex.Urwigo
 
         private void OnOK(object sender, RoutedEventArgs e)
         {
+            App.UpdateFocusedElement();
             App.MainWindow.IdentifersAsNames = Properties.Settings.Default.IdentifiersAsNames = IdentifiersAsNames;
             Properties.Settings.Default.SaveOnBuild = SaveOnBuild;
             Properties.Settings.Default.RunEmulatorProtection = RunEmulatorProtection;
