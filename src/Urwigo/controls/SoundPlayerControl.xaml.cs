@@ -59,16 +59,17 @@ namespace LorroRex.Urwigo.Controls
             if (this.Filename != null)
             {
                 string extension = Path.GetExtension(this.Filename).ToLower();
+                string filename = App.MainWindow.Cartridge.GetRelativeFilename(this.Filename);
                 switch (extension)
                 {
                     case ".wav":
-                        PlaySound(this.Filename, IntPtr.Zero, (int)( PlaySoundFlags.SND_ASYNC | PlaySoundFlags.SND_FILENAME));
+                        PlaySound(filename, IntPtr.Zero, (int)( PlaySoundFlags.SND_ASYNC | PlaySoundFlags.SND_FILENAME));
                         break;
                     case ".fdl":
                         try
                         {
                             MusicSheet sheet;
-                            using (Stream stream = File.OpenRead(this.Filename))
+                            using (Stream stream = File.OpenRead(filename))
                             {
                                 sheet = MusicSheet.LoadBinary(stream);
                             }
