@@ -1163,6 +1163,10 @@ context.GetName(Icon).Name)));
             ExportLuaGeneric(context, m_inputs);
             context.Statements.Add(new LuaSnippetStatement());
             context.Statements.Add(new LuaLineComment(" WorksWithList for object commands --"));
+            foreach (WigoZone x in m_zones)
+            {
+                x.LuaExport(WigoLuaExportPhase.ExtendedContent, context);
+            }
             foreach (WigoCharacter x in m_characters)
             {
                 x.LuaExport(WigoLuaExportPhase.ExtendedContent, context);
