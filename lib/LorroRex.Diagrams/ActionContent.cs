@@ -9,8 +9,8 @@ namespace LorroRex.Diagrams
 	/// <summary>
 	/// Shows one action inside an <see cref="ActionDesigner"/>: its name, its slot children and its list of children.
 	/// Subclasses add <see cref="UIElement.CommandBindings"/> for commands that act on the action (such as adding a branch);
-	/// the designer offers each bound command as a button and in the context menu. The designer picks the subclass per
-	/// action type (<see cref="ActionDesigner.RegisterContentType"/>).
+	/// the designer offers each bound command as a button and in the context menu. The designer picks the subclass by the
+	/// action type's name.
 	/// </summary>
 	public class ActionContent : ContentControl
 	{

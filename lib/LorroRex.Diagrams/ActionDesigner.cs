@@ -33,7 +33,6 @@ namespace LorroRex.Diagrams
 		public static readonly RoutedUICommand ToggleEnabledCommand =
 			new RoutedUICommand("Enable/Disable", "ToggleEnabled", typeof(ActionDesigner));
 
-		private static readonly Dictionary<Type, Type> s_contentTypes = new Dictionary<Type, Type>();
 		private static readonly Dictionary<Assembly, Dictionary<string, Type>> s_conventionTypes = new Dictionary<Assembly, Dictionary<string, Type>>();
 
 		private readonly Border m_host;
@@ -98,22 +97,6 @@ namespace LorroRex.Diagrams
 		}
 
 		/// <summary>
-		/// Chooses the <see cref="ActionContent"/> subclass that shows actions of <paramref name="actionType"/> (and of its
-		/// subclasses without their own registration). <paramref name="contentType"/> needs a public parameterless constructor.
-		/// </summary>
-		public static void RegisterContentType(Type actionType, Type contentType)
-		{
-			if (actionType == null)
-				throw new ArgumentNullException("actionType");
-			if (contentType == null || !typeof(ActionContent).IsAssignableFrom(contentType))
-				throw new ArgumentException("The content type must derive from ActionContent.", "contentType");
-			lock (s_contentTypes)
-			{
-				s_contentTypes[actionType] = contentType;
-			}
-		}
-
-		/// <summary>
 		/// Selects the contents of <paramref name="actions"/> (those shown) and brings the first into view.
 		/// </summary>
 		public void SelectActions(IEnumerable<ActionBase> actions)
@@ -146,23 +129,13 @@ namespace LorroRex.Diagrams
 		}
 
 		/// <summary>
-		/// Creates the content that shows <paramref name="action"/>: an instance of the type registered for the action's
-		/// type or nearest base type (<see cref="RegisterContentType"/>); failing that, of the <see cref="ActionContent"/>
+		/// Creates the content that shows <paramref name="action"/>: an instance of the <see cref="ActionContent"/>
 		/// subclass named after the action type plus "Content" (IfElseAction: IfElseActionContent) in the assembly of
 		/// this designer's class; else a plain <see cref="ActionContent"/>.
 		/// </summary>
 		protected virtual ActionContent CreateContent(ActionBase action)
 		{
 			Dictionary<string, Type> byName = GetContentTypesByName(GetType().Assembly);
-			lock (s_contentTypes)
-			{
-				for (Type type = action.GetType(); type != null; type = type.BaseType)
-				{
-					Type contentType;
-					if (s_contentTypes.TryGetValue(type, out contentType))
-						return (ActionContent)Activator.CreateInstance(contentType);
-				}
-			}
 			for (Type type = action.GetType(); type != null && type != typeof(ActionBase); type = type.BaseType)
 			{
 				Type contentType;

@@ -12,14 +12,6 @@ namespace LorroRex.Diagrams
 		private readonly DependencyProperty m_property;
 
 		/// <summary>
-		/// Creates an error that names no property.
-		/// </summary>
-		public ActionValidationError(string errorText, bool isWarning)
-			: this(errorText, isWarning, null)
-		{
-		}
-
-		/// <summary>
 		/// Creates an error about <paramref name="property"/> (may be null).
 		/// </summary>
 		public ActionValidationError(string errorText, bool isWarning, DependencyProperty property)

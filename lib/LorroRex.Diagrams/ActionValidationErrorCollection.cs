@@ -19,14 +19,6 @@ namespace LorroRex.Diagrams
 		}
 
 		/// <summary>
-		/// Gets the action being validated.
-		/// </summary>
-		public ActionBase Action
-		{
-			get { return m_action; }
-		}
-
-		/// <summary>
 		/// Adds an error of the validated action.
 		/// </summary>
 		public void Add(string errorText)

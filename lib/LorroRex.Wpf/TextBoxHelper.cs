@@ -13,8 +13,6 @@ namespace LorroRex.Wpf
 	[Flags]
 	public enum TextBoxHelperOptions
 	{
-		/// <summary>No behaviour.</summary>
-		None = 0,
 		/// <summary>When a text box loses focus with an edit its binding rejected, the source value is shown again.</summary>
 		CancelEditOnLostFocus = 1,
 		/// <summary>A text box selects all its text when it gets the keyboard focus.</summary>

@@ -10,11 +10,6 @@ namespace Microsoft.Maps.MapControl.WPF
 	/// </summary>
 	public class Location
 	{
-		/// <summary>Creates the location 0° N, 0° E.</summary>
-		public Location()
-		{
-		}
-
 		/// <summary>Creates a location from its latitude and longitude in degrees.</summary>
 		public Location(double latitude, double longitude)
 		{

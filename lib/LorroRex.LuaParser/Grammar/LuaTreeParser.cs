@@ -11,10 +11,8 @@ namespace LorroRex.LuaParser.Grammar
 	[Flags]
 	public enum LuaGrammarParserOptions
 	{
-		/// <summary>Call statements become <see cref="LuaSnippetStatement"/>s holding their text.</summary>
-		None = 0,
-
-		/// <summary>Call statements become <see cref="LuaExpressionStatement"/>s holding the call.</summary>
+		/// <summary>Call statements become <see cref="LuaExpressionStatement"/>s holding the call (without it,
+		/// <see cref="LuaSnippetStatement"/>s holding their text).</summary>
 		RecognizeExpressionStatements = 1,
 	}
 

@@ -18,11 +18,6 @@ namespace LorroRex.LuaParser.Interpreter
 		public ILuaContext Parent { get; private set; }
 
 		/// <summary>
-		/// Gets the global context of the code that created this one.
-		/// </summary>
-		public ILuaContext Global { get; private set; }
-
-		/// <summary>
 		/// Gets the fields stored in this context itself.
 		/// </summary>
 		public IReadOnlyDictionary<object, object> Dictionary
@@ -31,12 +26,11 @@ namespace LorroRex.LuaParser.Interpreter
 		}
 
 		/// <summary>
-		/// Creates a context with the given parent scope and global context (both may be null).
+		/// Creates a context with the given parent scope (may be null); <paramref name="global"/> is not kept.
 		/// </summary>
 		public LuaDictionaryContext(ILuaContext parent, ILuaContext global)
 		{
 			Parent = parent;
-			Global = global;
 		}
 
 		/// <summary>

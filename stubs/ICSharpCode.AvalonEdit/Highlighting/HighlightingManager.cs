@@ -1,5 +1,5 @@
 // Stand-in for AvalonEdit's ICSharpCode.AvalonEdit.Highlighting.HighlightingManager (written from Urwigo's callers):
-// the registry of highlighting definitions by name and file extension.
+// the registry of highlighting definitions by name.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +14,6 @@ namespace ICSharpCode.AvalonEdit.Highlighting
 
 		private readonly object m_lock = new object();
 		private readonly Dictionary<string, IHighlightingDefinition> m_byName = new Dictionary<string, IHighlightingDefinition>();
-		private readonly Dictionary<string, IHighlightingDefinition> m_byExtension = new Dictionary<string, IHighlightingDefinition>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>
 		/// Gets the application-wide manager.
@@ -25,7 +24,7 @@ namespace ICSharpCode.AvalonEdit.Highlighting
 		}
 
 		/// <summary>
-		/// Registers a definition under a name and for file extensions; a later registration replaces an earlier one.
+		/// Registers a definition under a name (nothing looks definitions up by file extension); a later registration replaces an earlier one.
 		/// </summary>
 		public void RegisterHighlighting(string name, string[] extensions, IHighlightingDefinition highlighting)
 		{
@@ -36,11 +35,6 @@ namespace ICSharpCode.AvalonEdit.Highlighting
 			lock (m_lock)
 			{
 				m_byName[name] = highlighting;
-				if (extensions != null)
-				{
-					foreach (string extension in extensions)
-						m_byExtension[extension] = highlighting;
-				}
 			}
 		}
 
@@ -52,16 +46,6 @@ namespace ICSharpCode.AvalonEdit.Highlighting
 			IHighlightingDefinition definition;
 			lock (m_lock)
 				return m_byName.TryGetValue(name, out definition) ? definition : null;
-		}
-
-		/// <summary>
-		/// Gets the definition registered for a file extension (such as ".lua"), or null.
-		/// </summary>
-		public IHighlightingDefinition GetDefinitionByExtension(string extension)
-		{
-			IHighlightingDefinition definition;
-			lock (m_lock)
-				return m_byExtension.TryGetValue(extension, out definition) ? definition : null;
 		}
 	}
 }
