@@ -11,7 +11,7 @@ namespace LorroRex.Wpf.Controls
 	/// <summary>
 	/// A property grid: lists the properties that the selected objects have in common (name and a
 	/// <see cref="ValueEditor"/> for each) and writes edits to all of them, undoably.
-	/// Its look is the style in Themes/Generic.xaml.
+	/// Its template is given by the program; the style in Themes/Generic.xaml gives only its background and focus.
 	/// </summary>
 	public class PropertyEditorList : Control
 	{
