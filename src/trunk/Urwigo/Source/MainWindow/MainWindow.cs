@@ -833,7 +833,7 @@ namespace LorroRex.Urwigo
         private void dockingManager_DocumentClosing(object sender, CancelEventArgs e)
         {
             if (!e.Cancel)
-                m_documents.Remove(sender as DocumentContent ?? (DocumentContent)dockingManager.ActiveDocument);
+                m_documents.Remove((DocumentContent)dockingManager.ActiveDocument);
         }
 
         public void OpenDocument(DocumentContent doc)
