@@ -80,7 +80,7 @@ namespace LorroRex.Wpf
 			while (values.MoveNext())
 			{
 				BindingExpressionBase binding = BindingOperations.GetBindingExpressionBase(d, values.Current.Property);
-				if (binding != null && binding.Status != BindingStatus.Detached)
+				if (binding != null && binding.Status != BindingStatus.Detached && binding.IsDirty)
 					binding.UpdateSource();
 			}
 		}

@@ -137,13 +137,13 @@ namespace LorroRex.Wpf
 
 		/// <summary>
 		/// Records a change of a dependency property; usable as <see cref="PropertyChangedCallback"/>.
-		/// Read-only properties and values set by bindings are not recorded.
+		/// Read-only properties, values set by bindings and values equal to the old one are not recorded.
 		/// </summary>
 		/// <param name="d">The changed object.</param>
 		/// <param name="e">The change.</param>
 		public static void DependencyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-			if (!IsRecording || e.Property.ReadOnly || (d == m_clearingObject && e.Property == m_clearingProperty))
+			if (!IsRecording || e.Property.ReadOnly || Equals(e.OldValue, e.NewValue) || (d == m_clearingObject && e.Property == m_clearingProperty))
 				return;
 			// A value driven by a binding is recorded at the binding's source.
 			if (DependencyPropertyHelper.GetValueSource(d, e.Property).IsExpression)
