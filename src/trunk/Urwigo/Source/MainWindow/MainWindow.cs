@@ -206,6 +206,7 @@ namespace LorroRex.Urwigo
 		
 		void ExecuteSaveAs(object sender, ExecutedRoutedEventArgs e)
 		{
+			App.UpdateFocusedElement();
 			SaveCartridge(true);
 		}
 		
@@ -241,6 +242,7 @@ namespace LorroRex.Urwigo
 		#region File handling and associated UI
 		bool CloseCartridge(bool force)
 		{
+			App.UpdateFocusedElement();
 			if (LorroRex.Wpf.UndoManager.CanUndo && !force)
 			{
 				switch (MessageBox.Show(this, MainWindowRes._SaveChanges, MainWindowRes._SaveChangesTitle,
