@@ -33,6 +33,7 @@ namespace LorroRex.Urwigo.Controls
 
         private void OnOK(object sender, RoutedEventArgs e)
         {
+            App.UpdateFocusedElement();
             this.DialogResult = true;
         }
 
