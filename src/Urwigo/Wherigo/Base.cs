@@ -754,6 +754,7 @@ namespace LorroRex.Urwigo.Wherigo
         /// <param name="e">Event arguments.</param>
         private static void OnMediaChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            UndoManager.DependencyPropertyChanged(d, e);
             WigoVisibleObject obj = (WigoVisibleObject)d;
             obj.RegisterRemoved(e);
         }
@@ -765,6 +766,7 @@ namespace LorroRex.Urwigo.Wherigo
         /// <param name="e">Event arguments.</param>
         private static void OnIconChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            UndoManager.DependencyPropertyChanged(d, e);
             WigoVisibleObject obj = (WigoVisibleObject)d;
             obj.RegisterRemoved(e);
         }
