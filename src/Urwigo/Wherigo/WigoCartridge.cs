@@ -89,7 +89,7 @@ namespace LorroRex.Urwigo.Wherigo
         public static readonly DependencyProperty CompleteProperty = DependencyProperty.Register("Complete", typeof(bool), typeof(WigoCartridge), new PropertyMetadata(false));
         public static readonly DependencyProperty UseLoggingProperty = DependencyProperty.Register("UseLogging", typeof(bool), typeof(WigoCartridge), new PropertyMetadata(false));
         public static readonly DependencyProperty ActivityProperty = DependencyProperty.Register("Activity", typeof(WigoActivityType), typeof(WigoCartridge), new PropertyMetadata(WigoActivityType.TourGuide));
-        public static readonly DependencyProperty StartingLocationProperty = DependencyProperty.Register("StartingLocation", typeof(WigoCoordinate?), typeof(WigoCartridge), new PropertyMetadata(null));
+        public static readonly DependencyProperty StartingLocationProperty = DependencyProperty.Register("StartingLocation", typeof(WigoCoordinate?), typeof(WigoCartridge), new PropertyMetadata(null, UndoManager.DependencyPropertyChanged));
         public static readonly DependencyProperty StartingLocationDescriptionProperty = DependencyProperty.Register("StartingLocationDescription", typeof(string), typeof(WigoCartridge), new PropertyMetadata(null));
         public static readonly DependencyProperty VersionProperty = DependencyProperty.Register("Version", typeof(string), typeof(WigoCartridge), new PropertyMetadata(null));
         public static readonly DependencyProperty CompanyProperty = DependencyProperty.Register("Company", typeof(string), typeof(WigoCartridge), new PropertyMetadata(null));
