@@ -685,7 +685,8 @@ namespace LorroRex.Urwigo.Wherigo
             exportContext.StringEncoder = stringDecoder;
             exportContext.UserCodeProcessor = new CartridgeUserCodeProcessor(this);
             exportContext.CreateResourceName(cartridgeFilename); // always!
-            LuaExport(WigoLuaExportPhase.Content, exportContext);
+            using (UndoManager.BeginDummyGroup())
+                LuaExport(WigoLuaExportPhase.Content, exportContext);
             using (StringWriter strw = new StringWriter())
             {
                 LuaWriter luaw = new LuaWriter(strw);
