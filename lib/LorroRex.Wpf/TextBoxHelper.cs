@@ -15,7 +15,7 @@ namespace LorroRex.Wpf
 	{
 		/// <summary>When a text box loses focus with an edit its binding rejected, the source value is shown again.</summary>
 		CancelEditOnLostFocus = 1,
-		/// <summary>A text box selects all its text when it gets the keyboard focus.</summary>
+		/// <summary>A text box of one line (not <see cref="TextBox.AcceptsReturn"/>) selects all its text when it gets the keyboard focus.</summary>
 		SelectAllOnFocus = 2,
 	}
 
@@ -52,7 +52,7 @@ namespace LorroRex.Wpf
 		private static void OnGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
 		{
 			TextBox textBox = sender as TextBox;
-			if (textBox != null && e.NewFocus == textBox)
+			if (textBox != null && e.NewFocus == textBox && !textBox.AcceptsReturn)
 				textBox.SelectAll();
 		}
 
@@ -60,7 +60,7 @@ namespace LorroRex.Wpf
 		{
 			// The first click into an unfocused box focuses it with everything selected instead of placing the caret.
 			TextBox textBox = sender as TextBox;
-			if (textBox != null && !textBox.IsKeyboardFocusWithin && textBox.Focus())
+			if (textBox != null && !textBox.AcceptsReturn && !textBox.IsKeyboardFocusWithin && textBox.Focus())
 				e.Handled = true;
 		}
 
