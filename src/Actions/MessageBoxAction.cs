@@ -68,6 +68,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
       info.AddValue<string>("Button1Text", Button1Text);
       info.AddValue<string>("Button2Text", Button2Text);
       info.AddValue<DoAction>("ButtonClickedAction", ButtonClickedAction);
+      info.AddValue<bool>("SkipCancel", SkipCancel);
     }
 
     ///<inherit/>
@@ -78,6 +79,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
       Button2Text = info.GetValue<string>("Button2Text");
       ButtonClickedAction = info.GetValue<DoAction>("ButtonClickedAction");
       ButtonClickedAction.SetParent(this);
+      SkipCancel = info.GetValue<bool>("SkipCancel", SkipCancel);
     }
 
     /// <summary>The text for button 1, usually 'Yes'.</summary>
