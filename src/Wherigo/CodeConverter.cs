@@ -39,10 +39,12 @@ namespace LorroRex.Urwigo.Wherigo
             return null;
         }
 
-        void AddActionFlat<T>(T action, IExpressionAction added)
+        void AddActionFlat<T>(T action, IExpressionAction added, bool right = false)
             where T : CompositeAction
         {
-            if (added is T)
+            var numeric = added as NumericOpExpressionAction;
+            if (added is T && (numeric == null || numeric.Type == (action as NumericOpExpressionAction).Type
+                && (!right || numeric.Type == NumericOpType.Add || numeric.Type == NumericOpType.Multiply)))
             {
                 var composite = (T)added;
                 var toAdd = composite.Actions.ToArray();
@@ -137,7 +139,7 @@ namespace LorroRex.Urwigo.Wherigo
                                     break;
                             }
                             AddActionFlat(action, ConvertExpression(binary.Left));
-                            AddActionFlat(action, ConvertExpression(binary.Right));
+                            AddActionFlat(action, ConvertExpression(binary.Right), true);
                             return action;
                         }
                     case LuaBinaryOperator.Or:
