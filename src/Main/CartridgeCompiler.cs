@@ -79,10 +79,9 @@ namespace LorroRex.Urwigo
 
 				using( MemoryStream ms = new MemoryStream() )
 				{
-					cartridge.BuildPackage( ms, disableProtection, false );
-
 					try
 					{
+						cartridge.BuildPackage( ms, disableProtection, false );
 						OnlineCompileDialog dlg = new OnlineCompileDialog();
 						dlg.Owner = App.MainWindow;
 
