@@ -1061,8 +1061,8 @@ end
 {0}.TargetDeviceVersion=""0""
 {0}.StateId=""1""
 {0}.CountryId=""2""
-{0}.Complete=false
-{0}.UseLogging=true
+{0}.Complete={14}
+{0}.UseLogging={15}
 ",
 context.GetName(this).Name,
 context.GetId(this),
@@ -1085,7 +1085,7 @@ context.GetValue(Company ?? "", false),
 context.GetValue(Author ?? "", false),
 CreateDate,
 UpdateDate,
-Assembly.GetEntryAssembly().GetName().Version)));
+Assembly.GetEntryAssembly().GetName().Version, context.GetValue(Complete), context.GetValue(UseLogging))));
             if (Image != null)
             {
                 context.Statements.Add(new LuaSnippetStatement(String.Format(
