@@ -148,6 +148,7 @@ namespace ZonesLinker
 				case "wav": return 17;
 				case "mp3": return 18;
 				case "fdl": return 19;
+				case "txt": return 49;
 				default: throw new InvalidDataException("Media type '" + type + "' of " + filename + " cannot go into a .gwc.");
 			}
 		}
