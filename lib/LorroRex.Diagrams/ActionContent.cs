@@ -86,6 +86,15 @@ namespace LorroRex.Diagrams
 		}
 
 		/// <summary>
+		/// Creates the element that the header shows in place of the action's name, or null to show the name; the base
+		/// returns null.
+		/// </summary>
+		protected internal virtual UIElement CreateHeader()
+		{
+			return null;
+		}
+
+		/// <summary>
 		/// Places the header and body built by the designer into this content.
 		/// </summary>
 		internal void SetLook(TextBlock name, UIElement body)

@@ -237,7 +237,7 @@ namespace LorroRex.Diagrams
 
 			StackPanel header = new StackPanel { Orientation = Orientation.Horizontal };
 			TextBlock name = new TextBlock { FontWeight = FontWeights.Bold, VerticalAlignment = VerticalAlignment.Center };
-			header.Children.Add(name);
+			header.Children.Add(content.CreateHeader() ?? name);
 			foreach (RoutedUICommand command in GetContentCommands(content))
 			{
 				header.Children.Add(new Button

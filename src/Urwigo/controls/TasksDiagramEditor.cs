@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using LorroRex.Diagrams;
 using LorroRex.Urwigo.Wherigo;
@@ -26,5 +27,21 @@ namespace LorroRex.Urwigo.Controls {
     private void ExecuteDiagramAddBranch( object sender, ExecutedRoutedEventArgs e ) {
       ( ( CompositeAction ) Action ).Actions.Add( new DialogEntryAction() { Text = new ValueExpressionAction() { Value = "" } } );
     }
+  }
+
+  public class ObjectExpressionActionContent : ActionContent {
+    /// <summary>
+    /// Shows the referenced object (with the name of the referenced property).
+    /// </summary>
+    protected override UIElement CreateHeader() {
+      TargetControl target = new TargetControl { DataContext = Action };
+      target.SetBinding( TargetControl.TargetProperty, new Binding( "Target" ) );
+      if( Action is ObjectPropertyReferenceExpressionAction )
+        target.SetBinding( TargetControl.SuffixProperty, new Binding( "Property.Name" ) );
+      return target;
+    }
+  }
+
+  public class ObjectPropertyReferenceExpressionActionContent : ObjectExpressionActionContent {
   }
 }
