@@ -31,14 +31,16 @@ namespace LorroRex.Urwigo.Controls {
 
   public class ObjectExpressionActionContent : ActionContent {
     /// <summary>
-    /// Shows the referenced object (with the name of the referenced property).
+    /// Shows the referenced object (with the name of the referenced property) and a link that opens the object.
     /// </summary>
     protected override UIElement CreateHeader() {
       TargetControl target = new TargetControl { DataContext = Action };
       target.SetBinding( TargetControl.TargetProperty, new Binding( "Target" ) );
       if( Action is ObjectPropertyReferenceExpressionAction )
         target.SetBinding( TargetControl.SuffixProperty, new Binding( "Property.Name" ) );
-      return target;
+      TargetEditor editor = new TargetEditor { Margin = new Thickness( 6, 0, 0, 0 ) };
+      editor.SetBinding( DataContextProperty, new Binding( "Target" ) { Source = Action } );
+      return new StackPanel { Orientation = Orientation.Horizontal, Children = { target, editor } };
     }
   }
 
