@@ -144,6 +144,13 @@ namespace Urwigo.Tests
 			Assert.Null(ParseExpression("z.Callbacks.CB2.x").Eval(LuaEvalOptions.Static, globals));
 			Assert.Null(ParseExpression("z:OnEnter()").Eval(LuaEvalOptions.Static, globals));
 			Assert.Equal(6.0, ParseExpression("z:OnEnter()").Eval(LuaEvalOptions.None, globals));
+			// the until condition sees the body's locals; fractions print as tostring does (14 digits)
+			Assert.Equal(3.0, Parse("local i = 0 repeat local n = i + 1 i = n until n >= 3 return i").Execute(globals).Single());
+			Assert.Equal("0.3", Parse("return 0.1 + 0.2 .. ''").Execute(globals).Single());
+			// a field cleared while the table is traversed is skipped
+			foreach (LuaField field in table)
+				table.SetValue(10.0, null);
+			Assert.Equal(new object[] { "a", 1.0 }, table.Select(f => f.Key));
 			// runtime errors carry the position of the failing statement
 			var error = Assert.Throws<LuaRuntimeException>(() => Parse("a = 1\nz.Activity = 'Nowhere'").Execute(globals));
 			Assert.Equal(2, error.Line);

@@ -142,7 +142,7 @@ namespace LorroRex.LuaParser.Grammar
 					Accept(";");
 					TakeComments(block);
 					if (!BlockFollows())
-						throw Error("'" + (owner.Type == LuaNodeType.Chunk ? "<eof>" : "end") + "' expected");
+						throw Error("'" + (owner.Type == LuaNodeType.Chunk ? "<eof>" : owner.Type == LuaNodeType.Repeat ? "until" : "end") + "' expected");
 					break;
 				}
 			}

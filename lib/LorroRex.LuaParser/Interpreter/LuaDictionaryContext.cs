@@ -93,7 +93,11 @@ namespace LorroRex.LuaParser.Interpreter
 		public IEnumerator<LuaField> GetEnumerator()
 		{
 			foreach (object key in m_keys.ToArray())
-				yield return new LuaField(key, m_dictionary[key]);
+			{
+				object value;
+				if (m_dictionary.TryGetValue(key, out value))
+					yield return new LuaField(key, value);
+			}
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()

@@ -48,9 +48,9 @@ namespace LorroRex.LuaParser.Interpreter
 			return m_returned;
 		}
 
-		private Flow Execute(IEnumerable<LuaStatement> statements, ILuaContext parent)
+		private Flow Execute(IEnumerable<LuaStatement> statements, ILuaContext parent, bool newScope = true)
 		{
-			var scope = new LuaDictionaryContext(parent, null);
+			var scope = newScope ? new LuaDictionaryContext(parent, null) : (LuaDictionaryContext)parent;
 			foreach (LuaStatement statement in statements)
 			{
 				Flow flow;
@@ -155,7 +155,7 @@ namespace LorroRex.LuaParser.Interpreter
 				{
 					// The condition sees the locals of the body.
 					var body = new LuaDictionaryContext(scope, null);
-					Flow flow = Execute(repeatStatement.Statements, body);
+					Flow flow = Execute(repeatStatement.Statements, body, false);
 					if (flow != Flow.Normal)
 						return flow == Flow.Break ? Flow.Normal : flow;
 					if (LuaOperations.IsTrue(Evaluate(repeatStatement.Condition, body)))

@@ -69,7 +69,7 @@ namespace LorroRex.LuaParser.Interpreter
 			if (IsNumber(value))
 			{
 				double d = Convert.ToDouble(value, CultureInfo.InvariantCulture);
-				return d == Math.Floor(d) && Math.Abs(d) < 1e15 ? d.ToString("0", CultureInfo.InvariantCulture) : d.ToString("R", CultureInfo.InvariantCulture);
+				return d == Math.Floor(d) && Math.Abs(d) < 1e15 ? d.ToString("0", CultureInfo.InvariantCulture) : d.ToString("G14", CultureInfo.InvariantCulture);
 			}
 			return value.ToString();
 		}
