@@ -149,10 +149,16 @@ namespace LorroRex.Urwigo.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string OnlinePassword {
             get {
-                return ((string)(this["OnlinePassword"]));
+                string value = ((string)(this["OnlinePassword"]));
+                try {
+                    return string.IsNullOrEmpty(value) ? value : global::System.Text.Encoding.UTF8.GetString(global::System.Security.Cryptography.ProtectedData.Unprotect(global::System.Convert.FromBase64String(value), null, global::System.Security.Cryptography.DataProtectionScope.CurrentUser));
+                }
+                catch (global::System.Exception e) when (e is global::System.FormatException || e is global::System.Security.Cryptography.CryptographicException) {
+                    return value; // saved in clear text by an earlier version
+                }
             }
             set {
-                this["OnlinePassword"] = value;
+                this["OnlinePassword"] = string.IsNullOrEmpty(value) ? value : global::System.Convert.ToBase64String(global::System.Security.Cryptography.ProtectedData.Protect(global::System.Text.Encoding.UTF8.GetBytes(value), null, global::System.Security.Cryptography.DataProtectionScope.CurrentUser));
             }
         }
         
