@@ -225,7 +225,7 @@ namespace LorroRex.Urwigo.Wherigo
 
 				if (i != 0)
 				{
-					if (Char.IsDigit(sb[sb.Length - 1]))
+					if (sb.Length > 0 && Char.IsDigit(sb[sb.Length - 1]))
 						sb.Append('_');
 					sb.Append(i);
 				}
