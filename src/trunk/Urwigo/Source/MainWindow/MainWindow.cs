@@ -243,7 +243,7 @@ namespace LorroRex.Urwigo
 		bool CloseCartridge(bool force)
 		{
 			App.UpdateFocusedElement();
-			if (LorroRex.Wpf.UndoManager.CanUndo && !force)
+			if ((LorroRex.Wpf.UndoManager.CanUndo || m_importedUnsaved) && !force)
 			{
 				switch (MessageBox.Show(this, MainWindowRes._SaveChanges, MainWindowRes._SaveChangesTitle,
 					MessageBoxButton.YesNoCancel, MessageBoxImage.Question))
@@ -859,7 +859,7 @@ namespace LorroRex.Urwigo
                 string uniqueFilename;
                 string relativeFilename;
 
-                if (!EnsureCartridgeFilename())
+                if (Cartridge.Filename == null && !EnsureCartridgeFilename())
                     return null;
 
                 try
