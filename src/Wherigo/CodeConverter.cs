@@ -163,7 +163,7 @@ namespace LorroRex.Urwigo.Wherigo
                     case LuaBinaryOperator.Greater:
                     case LuaBinaryOperator.GreaterOrEqual:
                         {
-                            if (binary.Left is LuaMemberExpression && ((LuaMemberExpression)binary.Left).Name.Name == "ZoneState")
+                            if (binary.Operator == LuaBinaryOperator.Equal && binary.Left is LuaMemberExpression && ((LuaMemberExpression)binary.Left).Name.Name == "ZoneState")
                             {
                                 var action = new ZoneDistanceExpressionAction();
                                 var zone = GetObjectSafe<WigoZone>((LuaName)((LuaMemberExpression)binary.Left).Expression);
@@ -176,6 +176,12 @@ namespace LorroRex.Urwigo.Wherigo
                                         break;
                                     case "Distant":
                                         action.Distance = WigoZoneDistance.Distant;
+                                        break;
+                                    case "Inside":
+                                        action.Distance = WigoZoneDistance.Inside;
+                                        break;
+                                    case "NotInRange":
+                                        action.Distance = WigoZoneDistance.NotInRange;
                                         break;
                                 }
 
@@ -337,8 +343,7 @@ namespace LorroRex.Urwigo.Wherigo
                 branch.Condition = ConvertExpression(elseif.Condition);
                 ConvertStatements(branch, elseif.Statements);
 
-                if (branch.Actions.Count > 0)
-                    result.Actions.Add(branch);
+                result.Actions.Add(branch);
             }
 
             if (stat.Else != null)
@@ -447,7 +452,8 @@ namespace LorroRex.Urwigo.Wherigo
                                                     break;
 
                                                 var statements = func.Statements;
-                                                if (statements.Count > 0 && statements[0] is LuaIfStatement)
+                                                var ifStatement = statements.Count == 1 ? statements[0] as LuaIfStatement : null;
+                                                if (ifStatement != null && ifStatement.ElseIfs.Count == 0 && ifStatement.Else == null && ifStatement.Condition.ToString() == "action ~= nil")
                                                 {
                                                     statements = ((LuaIfStatement)func.Statements[0]).Statements;
                                                     messageBox.SkipCancel = true;
