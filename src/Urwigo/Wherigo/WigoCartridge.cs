@@ -957,7 +957,7 @@ _Urwigo.Date_HourInWeek = function(t)
 end
 
 _Urwigo.Date_HourInMonth = function(t)
-	return t.hour + t.day * 24
+	return t.hour + (t.day-1) * 24
 end
 
 _Urwigo.Date_HourInYear = function(t)
@@ -1084,8 +1084,8 @@ StartingLocation.HasValue ? String.Format(CultureInfo.InvariantCulture, "ZonePoi
 context.GetValue(Version ?? "", false),
 context.GetValue(Company ?? "", false),
 context.GetValue(Author ?? "", false),
-CreateDate,
-UpdateDate,
+CreateDate.ToString("G", Culture),
+UpdateDate.ToString("G", Culture),
 Assembly.GetEntryAssembly().GetName().Version, context.GetValue(Complete), context.GetValue(UseLogging))));
             if (Image != null)
             {
