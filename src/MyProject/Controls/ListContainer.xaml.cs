@@ -148,10 +148,7 @@ namespace LorroRex.Urwigo.Controls
                 ListBoxItem itemContainer = originalSource.TryFindVisualParent<ListBoxItem>();
                 if (itemContainer != null)
                 {
-                    foreach (var item in this.List.SelectedItems)
-                    {
-                        AppCommands.EditItem.Execute(item, this);
-                    }
+                    AppCommands.EditItem.Execute(itemContainer.Content, this);
                 }
             }
         }

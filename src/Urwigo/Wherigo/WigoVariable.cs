@@ -9,7 +9,7 @@ namespace LorroRex.Urwigo.Wherigo
   {
     public static readonly DependencyProperty TypeProperty =
       DependencyProperty.Register("Type", typeof(WigoVariableType), typeof(WigoVariable),
-                                  new PropertyMetadata(WigoVariableType.String));
+                                  new PropertyMetadata(WigoVariableType.String, UndoManager.DependencyPropertyChanged));
 
     public static readonly DependencyProperty ValueProperty =
       DependencyProperty.Register("Value", typeof(object), typeof(WigoVariable),
