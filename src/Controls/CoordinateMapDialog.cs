@@ -37,7 +37,7 @@ namespace LorroRex.Urwigo.Controls {
       set { SetValue( PointProperty, value ); }
     }
 
-    Pushpin2 m_pin;
+    Pushpin m_pin;
     List<MapPolygon> m_zones = new List<MapPolygon>();
     Microsoft.Maps.MapControl.WPF.Map m_map;
     Vector m_mouseToPin;
@@ -98,7 +98,7 @@ namespace LorroRex.Urwigo.Controls {
       }
       else {
         if( m_pin == null ) {
-          m_pin = new Pushpin2();
+          m_pin = new Pushpin();
           Panel.SetZIndex( m_pin, 10 );
           m_map.Children.Add( m_pin );
           m_pin.MouseDown += m_pin_MouseDown;

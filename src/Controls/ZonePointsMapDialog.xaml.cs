@@ -32,11 +32,11 @@ namespace LorroRex.Urwigo.Controls {
 
 		#region Change management.
 		private MS.Map m_map;
-		private MS.Pushpin2 m_dragPin;
+		private MS.Pushpin m_dragPin;
 		private MS.MapPolygon m_poly;
 		private Vector m_mouseToPin;
 		private List<MS.MapPolygon> m_zones = new List<MS.MapPolygon>();
-		private List<MS.Pushpin2> m_pins = new List<MS.Pushpin2>();
+		private List<MS.Pushpin> m_pins = new List<MS.Pushpin>();
 		private int m_ignorePointChange;
 		#endregion
 
@@ -126,7 +126,7 @@ namespace LorroRex.Urwigo.Controls {
 			if (Points != null) {
 				for (int i = 0; i < this.Points.Count; i++) {
 					var point = this.Points[i];
-					var pin = new MS.Pushpin2 { Location = new MS.Location(point.Latitude, point.Longtitude), Tag = i };
+					var pin = new MS.Pushpin { Location = new MS.Location(point.Latitude, point.Longtitude), Tag = i };
 					Panel.SetZIndex(pin, 10);
 					pin.MouseRightButtonDown += pin_MouseRightButtonDown;
 					pin.MouseLeftButtonDown += m_pin_MouseLeftButtonDown;
@@ -145,13 +145,13 @@ namespace LorroRex.Urwigo.Controls {
 		}
 
 		void m_pin_MouseLeftButtpnUp(object sender, MouseButtonEventArgs e) {
-			var pin = (MS.Pushpin2)sender;
+			var pin = (MS.Pushpin)sender;
 			e.Handled = true;
 			pin.ReleaseMouseCapture();
 		}
 
 		void m_pin_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
-			var pin = (MS.Pushpin2)sender;
+			var pin = (MS.Pushpin)sender;
 			e.Handled = true;
 			if (pin.CaptureMouse()) {
 				m_dragPin = pin;
@@ -176,7 +176,7 @@ namespace LorroRex.Urwigo.Controls {
 		}
 
 		void pin_MouseRightButtonDown(object sender, MouseButtonEventArgs e) {
-			var pin = (MS.Pushpin2)sender;
+			var pin = (MS.Pushpin)sender;
 			var index = (int)pin.Tag;
 			if (Points != null && index < this.Points.Count)
 				this.Points.RemoveAt(index);
