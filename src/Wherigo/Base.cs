@@ -42,7 +42,7 @@ namespace LorroRex.Urwigo.Wherigo
         /// </summary>
         public static readonly DependencyProperty IdentifierNameProperty = DependencyProperty.Register("IdentifierName", typeof(string), typeof(WigoObjectBase), new PropertyMetadata());
 
-        private int m_inhertitanceChange;
+        private int m_inheritanceChange;
         private EventHandler removed;
         private EventHandler removed2;
 
@@ -116,7 +116,7 @@ namespace LorroRex.Urwigo.Wherigo
 
         private void UpdateInheritedProperty(DependencyProperty property)
         {
-            m_inhertitanceChange++;
+            m_inheritanceChange++;
             try
             {
                 WigoObjectBase parent = InheritanceParent;
@@ -130,7 +130,7 @@ namespace LorroRex.Urwigo.Wherigo
             }
             finally
             {
-                m_inhertitanceChange--;
+                m_inheritanceChange--;
             }
         }
 
@@ -140,7 +140,7 @@ namespace LorroRex.Urwigo.Wherigo
         /// <param name="property">Property to clear.</param>
         public void ClearWigoValue(DependencyProperty property)
         {
-            m_inhertitanceChange++;
+            m_inheritanceChange++;
             try
             {
                 WigoPropertyMetadata metadata = property.GetMetadata(this) as WigoPropertyMetadata;
@@ -151,14 +151,14 @@ namespace LorroRex.Urwigo.Wherigo
             }
             finally
             {
-                m_inhertitanceChange--;
+                m_inheritanceChange--;
             }
         }
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             WigoPropertyMetadata metadata = e.Property.GetMetadata(this) as WigoPropertyMetadata;
-            if (metadata != null && (metadata.Flags & WigoPropertyFlags.Inherited) != 0 && m_inhertitanceChange == 0)
+            if (metadata != null && (metadata.Flags & WigoPropertyFlags.Inherited) != 0 && m_inheritanceChange == 0)
                 UndoManager.Add(new SetInheritedValueAction(this, e.Property, metadata, e.NewValue, e.OldValue, (bool)GetValue(metadata.OverriddenProperty)), false);
 
             base.OnPropertyChanged(e);
@@ -209,7 +209,7 @@ namespace LorroRex.Urwigo.Wherigo
                 {
                     DependencyProperty property = dpDescriptor.DependencyProperty;
                     WigoPropertyMetadata metadata = property.GetMetadata(this) as WigoPropertyMetadata;
-                    if (metadata != null && (metadata.Flags & WigoPropertyFlags.Inherited) != 0 && (bool)GetValue(metadata.OverriddenProperty) != true)
+                    if (metadata != null && (metadata.Flags & WigoPropertyFlags.Inherited) != 0 && !(bool)GetValue(metadata.OverriddenProperty))
                         UpdateInheritedProperty(property);
                 }
             }
@@ -377,8 +377,7 @@ namespace LorroRex.Urwigo.Wherigo
         public virtual LuaExpression GetLuaPropertyExpression(WigoLuaExportContext context, PropertyDescriptor Property)
         {
             WigoCodePropertyAttribute attr = (WigoCodePropertyAttribute)Property.Attributes[typeof(WigoCodePropertyAttribute)];
-            LuaExpression propertyExpression = new LuaMemberExpression(context.GetExpression(this), new LuaName(attr.Name ?? Property.Name));
-            return propertyExpression;
+            return new LuaMemberExpression(context.GetExpression(this), new LuaName(attr.Name ?? Property.Name));
         }
 
         protected virtual IWigoObjectBase GetCurrentObjectInstance(WigoLuaExportContext context)
@@ -451,7 +450,7 @@ namespace LorroRex.Urwigo.Wherigo
 
             public void Execute()
             {
-                m_obj.m_inhertitanceChange++;
+                m_obj.m_inheritanceChange++;
                 try
                 {
                     using (UndoManager.BeginDummyGroup())
@@ -462,14 +461,14 @@ namespace LorroRex.Urwigo.Wherigo
                 }
                 finally
                 {
-                    m_obj.m_inhertitanceChange--;
+                    m_obj.m_inheritanceChange--;
                 }
 
             }
 
             public void Unexecute()
             {
-                m_obj.m_inhertitanceChange++;
+                m_obj.m_inheritanceChange++;
                 try
                 {
                     using (UndoManager.BeginDummyGroup())
@@ -483,7 +482,7 @@ namespace LorroRex.Urwigo.Wherigo
                 }
                 finally
                 {
-                    m_obj.m_inhertitanceChange--;
+                    m_obj.m_inheritanceChange--;
                 }
             }
         }
@@ -515,7 +514,7 @@ namespace LorroRex.Urwigo.Wherigo
 
             public void Execute()
             {
-                m_obj.m_inhertitanceChange++;
+                m_obj.m_inheritanceChange++;
                 try
                 {
                     using (UndoManager.BeginDummyGroup())
@@ -526,13 +525,13 @@ namespace LorroRex.Urwigo.Wherigo
                 }
                 finally
                 {
-                    m_obj.m_inhertitanceChange--;
+                    m_obj.m_inheritanceChange--;
                 }
             }
 
             public void Unexecute()
             {
-                m_obj.m_inhertitanceChange++;
+                m_obj.m_inheritanceChange++;
                 try
                 {
                     using (UndoManager.BeginDummyGroup())
@@ -543,7 +542,7 @@ namespace LorroRex.Urwigo.Wherigo
                 }
                 finally
                 {
-                    m_obj.m_inhertitanceChange--;
+                    m_obj.m_inheritanceChange--;
                 }
             }
         }

@@ -1501,12 +1501,12 @@ context.GetName(Icon).Name)));
             {
                 if (field.Value is Media)
                 {
-                    Media item = (Media)field.Value;
+                    Media zMedia = (Media)field.Value;
                     WigoMedia media = new WigoMedia();
 
                     // media type
                     WigoMediaType? detectedMediaType = null;
-                    foreach (MediaResource res in from x in item.Resources
+                    foreach (MediaResource res in from x in zMedia.Resources
                                                   select x.Value)
                     {
                         if (detectedMediaType == null)
@@ -1515,12 +1515,12 @@ context.GetName(Icon).Name)));
                         }
                         WigoResource resource = new WigoResource();
                         WigoResourceDirectives directives = WigoResourceDirectives.None;
-                        foreach (object dt in from x in res.Directives
+                        foreach (object directive in from x in res.Directives
                                               select x.Value)
                         {
-                            if (dt != null && dt is string)
+                            if (directive is string)
                             {
-                                switch ((string)dt)
+                                switch ((string)directive)
                                 {
                                     case "NoResize":
                                         directives |= WigoResourceDirectives.NoResize;
@@ -1539,14 +1539,14 @@ context.GetName(Icon).Name)));
 
                     media.Identifier = (string)field.Key;
 
-                    media.Name = item.Name;
-                    media.Description = item.Description;
-                    media.AltText = item.AltText;
+                    media.Name = zMedia.Name;
+                    media.Description = zMedia.Description;
+                    media.AltText = zMedia.AltText;
                     media.Type = detectedMediaType.Value;
 
                     Media.Add(media);
-                    lookupObject.Add(item.Id, media);
-                    lookupZObject.Add(item.Id, item);
+                    lookupObject.Add(zMedia.Id, media);
+                    lookupZObject.Add(zMedia.Id, zMedia);
                 }
             }
             // others
@@ -1555,44 +1555,44 @@ context.GetName(Icon).Name)));
                 WigoObjectBase newObject = null;
                 if (field.Value is Cartridge)
                 {
-                    Cartridge item = (Cartridge)field.Value;
+                    Cartridge zCartridge = (Cartridge)field.Value;
 
                     newObject = this;
 
-                    Complete = item.Complete;
-                    Activity = item.Activity;
-                    Author = item.Author;
-                    Company = item.Company;
-                    Complete = item.Complete;
-                    CreateDate = DateTime.ParseExact(item.CreateDate, "G", Culture);
-                    StartingLocation = item.StartingLocation == null ? default(WigoCoordinate?) : new WigoCoordinate(item.StartingLocation.X, item.StartingLocation.Y);
-                    StartingLocationDescription = item.StartingLocationDescription;
-                    UpdateDate = DateTime.ParseExact(item.UpdateDate, "G", Culture);
-                    UseLogging = item.UseLogging;
-                    Version = item.Version;
-                    Visible = item.Visible;
+                    Complete = zCartridge.Complete;
+                    Activity = zCartridge.Activity;
+                    Author = zCartridge.Author;
+                    Company = zCartridge.Company;
+                    Complete = zCartridge.Complete;
+                    CreateDate = DateTime.ParseExact(zCartridge.CreateDate, "G", Culture);
+                    StartingLocation = zCartridge.StartingLocation == null ? default(WigoCoordinate?) : new WigoCoordinate(zCartridge.StartingLocation.X, zCartridge.StartingLocation.Y);
+                    StartingLocationDescription = zCartridge.StartingLocationDescription;
+                    UpdateDate = DateTime.ParseExact(zCartridge.UpdateDate, "G", Culture);
+                    UseLogging = zCartridge.UseLogging;
+                    Version = zCartridge.Version;
+                    Visible = zCartridge.Visible;
 
                 }
                 else if (field.Value is LuaModel.Zone)
                 {
-                    LuaModel.Zone item = (LuaModel.Zone)field.Value;
+                    LuaModel.Zone zone = (LuaModel.Zone)field.Value;
 
                     WigoZone newZone = new WigoZone();
                     newObject = newZone;
-                    newZone.Active = item.Active;
-                    if (item.DistanceRange.Value != -1)
+                    newZone.Active = zone.Active;
+                    if (zone.DistanceRange.Value != -1)
                     {
-                        newZone.DistanceRange = new WigoDistance(item.DistanceRange.Value, item.DistanceRange.Unit);
+                        newZone.DistanceRange = new WigoDistance(zone.DistanceRange.Value, zone.DistanceRange.Unit);
                     }
                     else
                     {
                         // infinite
                         newZone.DistanceRange = null;
                     }
-                    newZone.ProximityRange = new WigoDistance(item.ProximityRange.Value, item.ProximityRange.Unit);
-                    newZone.ShowObjects = item.ShowObjects;
-                    newZone.OriginalPoint = new WigoCoordinate(item.OriginalPoint.X, item.OriginalPoint.Y);
-                    foreach (LuaField point in item.Points)
+                    newZone.ProximityRange = new WigoDistance(zone.ProximityRange.Value, zone.ProximityRange.Unit);
+                    newZone.ShowObjects = zone.ShowObjects;
+                    newZone.OriginalPoint = new WigoCoordinate(zone.OriginalPoint.X, zone.OriginalPoint.Y);
+                    foreach (LuaField point in zone.Points)
                     {
                         LuaModel.ZonePoint zonePoint = (LuaModel.ZonePoint)point.Value;
                         newZone.Points.Add(new WigoCoordinate(zonePoint.X, zonePoint.Y));
@@ -1611,34 +1611,34 @@ context.GetName(Icon).Name)));
                 }
                 else if (field.Value is LuaModel.Character)
                 {
-                    LuaModel.Character item = (LuaModel.Character)field.Value;
+                    LuaModel.Character character = (LuaModel.Character)field.Value;
 
                     WigoCharacter newCharacter = new WigoCharacter();
                     newObject = newCharacter;
-                    newCharacter.Gender = item.Gender;
+                    newCharacter.Gender = character.Gender;
                     Characters.Add(newCharacter);
                 }
                 else if (field.Value is LuaModel.Task)
                 {
-                    LuaModel.Task item = (LuaModel.Task)field.Value;
+                    LuaModel.Task zTask = (LuaModel.Task)field.Value;
 
                     WigoTask newTask = new WigoTask();
                     newObject = newTask;
-                    newTask.Active = item.Active;
-                    newTask.Complete = item.Complete;
-                    newTask.CorrectState = item.CorrectState;
+                    newTask.Active = zTask.Active;
+                    newTask.Complete = zTask.Complete;
+                    newTask.CorrectState = zTask.CorrectState;
                     Tasks.Add(newTask);
                 }
                 else if (field.Value is LuaModel.Input)
                 {
-                    LuaModel.Input item = (LuaModel.Input)field.Value;
+                    LuaModel.Input input = (LuaModel.Input)field.Value;
 
                     WigoInput newInput = new WigoInput();
-                    newInput.InputType = item.InputType;
-                    newInput.Text = item.Text;
-                    if (item.Choices != null)
+                    newInput.InputType = input.InputType;
+                    newInput.Text = input.Text;
+                    if (input.Choices != null)
                     {
-                        foreach (LuaField choice in item.Choices)
+                        foreach (LuaField choice in input.Choices)
                         {
                             newInput.Choices.Add((string)choice.Value);
                         }
@@ -1649,11 +1649,11 @@ context.GetName(Icon).Name)));
                 }
                 else if (field.Value is LuaModel.Timer)
                 {
-                    LuaModel.Timer item = (LuaModel.Timer)field.Value;
+                    LuaModel.Timer luaTimer = (LuaModel.Timer)field.Value;
 
                     WigoTimer newTimer = new WigoTimer();
-                    newTimer.Type = item.Type;
-                    newTimer.Duration = item.Duration;
+                    newTimer.Type = luaTimer.Type;
+                    newTimer.Duration = luaTimer.Duration;
                     newObject = newTimer;
 
                     Timers.Add(newTimer);
@@ -1680,7 +1680,7 @@ context.GetName(Icon).Name)));
                 }
                 if (field.Value is LuaModel.ZObject)
                 {
-                    LuaModel.VisibleObject zObject = (LuaModel.VisibleObject)field.Value;
+                    LuaModel.ZObject zObject = (LuaModel.ZObject)field.Value;
                     WigoObject newObjectBase = newObject as WigoObject;
                     if (newObjectBase != null)
                     {
@@ -2016,14 +2016,13 @@ context.GetName(Icon).Name)));
                     }
                 }
                 builder.Append('"');
-                LuaExpression string2stringExpression = new LuaFunctionCallExpression(
+                return new LuaFunctionCallExpression(
                     new LuaName(DecodeFunctionName),
                     null,
                     new LuaExpression[]
                             {
                                 new LuaSnippetExpression(builder.ToString())
                             });
-                return string2stringExpression;
             }
 
             public void GetEncodeFunction(WigoLuaExportContext context)

@@ -152,7 +152,7 @@ namespace LorroRex.Urwigo.Wherigo
                 case WigoLuaExportPhase.ExtendedContent:
                     if (Targets == WigoCommandTargets.List)
                         context.AddSetProperty(this, "WorksWithList", new LuaTableConstructorExpression(
-                            m_worksWith.Select(x => (LuaExpression)context.GetName(x))));
+                            m_worksWith.Select(x => context.GetName(x))));
                     break;
 
                 case WigoLuaExportPhase.Functions:

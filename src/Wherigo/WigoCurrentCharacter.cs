@@ -35,8 +35,8 @@ namespace LorroRex.Urwigo.Wherigo
 		{
 			base.ValidateActionReference(action, context, validationErrors);
 
-			var owner = ((WigoActionValidationContext)context).ParentContext;
-			if (owner.Cartridge.Characters.Count == 0)
+			var parentContext = ((WigoActionValidationContext)context).ParentContext;
+			if (parentContext.Cartridge.Characters.Count == 0)
 			{
 				validationErrors.Add(WherigoRes.WigoCurrentCharacter_NoCharacters);
 			}

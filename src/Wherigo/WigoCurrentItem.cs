@@ -35,8 +35,8 @@ namespace LorroRex.Urwigo.Wherigo
 		{
 			base.ValidateActionReference(action, context, validationErrors);
 
-			var owner = ((WigoActionValidationContext)context).ParentContext;
-			if (owner.Cartridge.Items.Count == 0)
+			var parentContext = ((WigoActionValidationContext)context).ParentContext;
+			if (parentContext.Cartridge.Items.Count == 0)
 			{
 				validationErrors.Add(WherigoRes.WigoCurrentItem_NoItems);
 			}

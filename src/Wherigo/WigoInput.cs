@@ -133,12 +133,12 @@ namespace LorroRex.Urwigo.Wherigo
                     if (InputType == WigoInputType.MultipleChoice)
                         context.AddSetProperty(this, "Choices", new LuaTableConstructorExpression(m_choices.Select(choice => GetChoiceExpression(context, choice))));
 
-                    WigoInputType tempInputType;
+                    WigoInputType luaInputType;
                     if (InputType == WigoInputType.Number)
-                        tempInputType = WigoInputType.Text;
+                        luaInputType = WigoInputType.Text;
                     else
-                        tempInputType = InputType;
-                    context.AddSetProperty(this, "InputType", new LuaValueExpression(tempInputType.ToString()));
+                        luaInputType = InputType;
+                    context.AddSetProperty(this, "InputType", new LuaValueExpression(luaInputType.ToString()));
 
                     context.AddSetProperty(this, "Text", context.GetValue(Text ?? ""));
                     break;

@@ -130,7 +130,7 @@ namespace LorroRex.Urwigo.Wherigo
                 case WigoLuaExportPhase.Content:
                     context.AddSetProperty(this, "AltText", context.GetValue(AltText ?? ""));
                     context.AddSetProperty(this, "Resources", new LuaTableConstructorExpression(
-                        m_resources.Select(x => (LuaExpression)x.CreateLuaTableConstructor(context))));
+                        m_resources.Select(x => x.CreateLuaTableConstructor(context))));
                     break;
             }
         }

@@ -79,7 +79,7 @@ namespace LorroRex.Urwigo.Wherigo
       LuaTableConstructorExpression directives = new LuaTableConstructorExpression();
 
       if ((Directives & WigoResourceDirectives.NoResize) != 0)
-        directives.Fields.Add((LuaExpression)null, new LuaValueExpression("NoResize"));
+        directives.Fields.Add(null, new LuaValueExpression("NoResize"));
 
       result.Fields.Add(new LuaName("Directives"), directives);
 

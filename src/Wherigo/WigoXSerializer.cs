@@ -10,10 +10,10 @@ public class WigoXSerializer : XSerializer
 	private Boolean m_removeDuplicatesByName;
 
 	private
-	class DuplicatesEqualityComparerer : IEqualityComparer<object>
+	class DuplicatesEqualityComparer : IEqualityComparer<object>
 	{
 
-		new public static readonly DuplicatesEqualityComparerer Instance = new DuplicatesEqualityComparerer();
+		new public static readonly DuplicatesEqualityComparer Instance = new DuplicatesEqualityComparer();
 
 		Boolean IEqualityComparer<object>.Equals(object x, object y)
 		{
@@ -54,7 +54,7 @@ public class WigoXSerializer : XSerializer
 	IEqualityComparer<object> CreateSerializationBacklogComparer()
 	{
 		if (m_removeDuplicatesByName)
-			return DuplicatesEqualityComparerer.Instance; 
+			return DuplicatesEqualityComparer.Instance; 
 		else
 			return base.CreateSerializationBacklogComparer();
 	}

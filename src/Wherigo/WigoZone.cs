@@ -180,15 +180,15 @@ public class WigoZone : WigoVisibleCommandableContainer, IWigoCommandable
 	WigoCoordinate ComputeOriginalPoint()
 	{
 		double latitude = 0;
-		double longtitude = 0;
+		double longitude = 0;
 
 		foreach (var point in m_points)
 		{
 			latitude += point.Latitude;
-			longtitude += point.Longtitude;
+			longitude += point.Longtitude;
 		}
 
-		return new WigoCoordinate(latitude / m_points.Count, longtitude / m_points.Count);
+		return new WigoCoordinate(latitude / m_points.Count, longitude / m_points.Count);
 	}
 
 	protected override

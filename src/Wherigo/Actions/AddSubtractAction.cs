@@ -76,7 +76,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
         {
             base.XRead(info);
 
-            LeftContent = (IExpressionReferenceAction)info.GetValue<IExpressionReferenceAction>("LeftContent");
+            LeftContent = info.GetValue<IExpressionReferenceAction>("LeftContent");
             Right = info.GetValue<double>("Right");
         }
 

@@ -14,10 +14,10 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 		public static readonly DependencyProperty ContainerProperty;
 		static ContainsExpressionAction()
 		{
-			ContainerPropertyKey = DependencyProperty.RegisterReadOnly("Container", typeof(ObjectExpressionContainerAction<IWigoContainer> ), typeof(ContainsExpressionAction), new PropertyMetadata ( (PropertyChangedCallback)null ));
+			ContainerPropertyKey = DependencyProperty.RegisterReadOnly("Container", typeof(ObjectExpressionContainerAction<IWigoContainer> ), typeof(ContainsExpressionAction), new PropertyMetadata ( null ));
 			ContainerProperty = ContainerPropertyKey.DependencyProperty;
 
-			ItemPropertyKey = DependencyProperty.RegisterReadOnly("Item", typeof(ObjectExpressionContainerAction<IWigoInventoryObject> ), typeof(ContainsExpressionAction), new PropertyMetadata ( (PropertyChangedCallback)null ));
+			ItemPropertyKey = DependencyProperty.RegisterReadOnly("Item", typeof(ObjectExpressionContainerAction<IWigoInventoryObject> ), typeof(ContainsExpressionAction), new PropertyMetadata ( null ));
 			ItemProperty = ItemPropertyKey.DependencyProperty;
 
 			ModeProperty = DependencyProperty.Register("Mode", typeof(ContainsExpressionMode), typeof(ContainsExpressionAction), new PropertyMetadata(ContainsExpressionMode.Contains ));

@@ -15,7 +15,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 
 		public static readonly DependencyProperty Button2TextProperty = DependencyProperty.Register("Button2Text",typeof(string),typeof(DialogAction),new PropertyMetadata(null));
 
-		public static readonly DependencyProperty BufferedProperty = DependencyProperty.Register("Buffered",typeof(bool),typeof(DialogAction),new PropertyMetadata((bool)false));
+		public static readonly DependencyProperty BufferedProperty = DependencyProperty.Register("Buffered",typeof(bool),typeof(DialogAction),new PropertyMetadata(false));
 
 		private static readonly DependencyPropertyKey ButtonClickedActionPropertyKey = DependencyProperty.RegisterReadOnly("ButtonClickedAction",typeof(DoAction),typeof(DialogAction),new PropertyMetadata(null));
 
@@ -108,50 +108,50 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 			Buffered = info.GetValue<bool>("Buffered",Buffered);
 		}
 
-		private LuaTableConstructorExpression CreateMesssagesTable(WigoLuaExportContext context)
+		private LuaTableConstructorExpression CreateMessagesTable(WigoLuaExportContext context)
 		{
-			LuaTableConstructorExpression luaTableConstructorExpression = new LuaTableConstructorExpression();
+			LuaTableConstructorExpression messages = new LuaTableConstructorExpression();
 			foreach (DialogEntryAction item in GetEnabledActions()) {
-				LuaTableConstructorExpression luaTableConstructorExpression2 = new LuaTableConstructorExpression();
-				item.GetLuaTableFields(context,luaTableConstructorExpression2);
-				luaTableConstructorExpression.Fields.Add(new LuaFieldObject(null,luaTableConstructorExpression2));
+				LuaTableConstructorExpression message = new LuaTableConstructorExpression();
+				item.GetLuaTableFields(context,message);
+				messages.Fields.Add(new LuaFieldObject(null,message));
 			}
-			if (luaTableConstructorExpression.Fields.Count > 0) {
-				LuaTableConstructorExpression luaTableConstructorExpression3 = (LuaTableConstructorExpression)luaTableConstructorExpression.Fields[luaTableConstructorExpression.Fields.Count - 1].Value;
-				LuaTableConstructorExpression luaTableConstructorExpression4 = new LuaTableConstructorExpression();
+			if (messages.Fields.Count > 0) {
+				LuaTableConstructorExpression lastMessage = (LuaTableConstructorExpression)messages.Fields[messages.Fields.Count - 1].Value;
+				LuaTableConstructorExpression buttons = new LuaTableConstructorExpression();
 				if (!string.IsNullOrEmpty(Button1Text)) {
-					luaTableConstructorExpression4.Fields.Add((LuaExpression)null,context.GetValue(Button1Text));
+					buttons.Fields.Add(null,context.GetValue(Button1Text));
 				}
 				if (!string.IsNullOrEmpty(Button2Text)) {
-					luaTableConstructorExpression4.Fields.Add((LuaExpression)null,context.GetValue(Button2Text));
+					buttons.Fields.Add(null,context.GetValue(Button2Text));
 				}
-				if (luaTableConstructorExpression4.Fields.Count > 0) {
-					luaTableConstructorExpression3.Fields.Add(new LuaName("Buttons"),luaTableConstructorExpression4);
+				if (buttons.Fields.Count > 0) {
+					lastMessage.Fields.Add(new LuaName("Buttons"),buttons);
 				}
 			}
-			return luaTableConstructorExpression;
+			return messages;
 		}
 
 		public void LuaExport(WigoLuaExportContext context)
 		{
-			bool flag = ButtonClickedAction.Actions.Count != 0;
-			if (!Buffered && !flag && string.IsNullOrEmpty(Button1Text) && string.IsNullOrEmpty(Button2Text)) {
-				context.Statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression(new LuaMemberExpression(new LuaName("_Urwigo"),new LuaName("OldDialog")),null,CreateMesssagesTable(context))));
+			bool hasButtonActions = ButtonClickedAction.Actions.Count != 0;
+			if (!Buffered && !hasButtonActions && string.IsNullOrEmpty(Button1Text) && string.IsNullOrEmpty(Button2Text)) {
+				context.Statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression(new LuaMemberExpression(new LuaName("_Urwigo"),new LuaName("OldDialog")),null,CreateMessagesTable(context))));
 				return;
 			}
-			LuaFunctionExpression luaFunctionExpression;
-			if (flag) {
-				luaFunctionExpression = new LuaFunctionExpression();
-				luaFunctionExpression.Parameters.Add("action");
-				context.GetFunctionStatements(luaFunctionExpression.Statements,ButtonClickedAction.GetEnabledActions());
+			LuaFunctionExpression callback;
+			if (hasButtonActions) {
+				callback = new LuaFunctionExpression();
+				callback.Parameters.Add("action");
+				context.GetFunctionStatements(callback.Statements,ButtonClickedAction.GetEnabledActions());
 			} else {
-				luaFunctionExpression = null;
+				callback = null;
 			}
 			IList<LuaStatement> statements = context.Statements;
 			LuaExpression[] expressions = new LuaExpression[3];
 			expressions[0] = new LuaValueExpression(Buffered);
-			expressions[1] = CreateMesssagesTable(context);
-			expressions[2] = (((LuaExpression)luaFunctionExpression) ?? new LuaValueExpression(null));
+			expressions[1] = CreateMessagesTable(context);
+			expressions[2] = ((LuaExpression)callback) ?? new LuaValueExpression(null);
 			statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression(new LuaMemberExpression(new LuaName("_Urwigo"),new LuaName("Dialog")),null,expressions)));
 		}
 

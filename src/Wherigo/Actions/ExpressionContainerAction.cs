@@ -84,8 +84,8 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
         private static void OnContentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ExpressionContainerAction ctrl = (ExpressionContainerAction)d;
-            if (!ctrl.IsExpressionValid((IExpressionAction)e.NewValue))
+            ExpressionContainerAction container = (ExpressionContainerAction)d;
+            if (!container.IsExpressionValid((IExpressionAction)e.NewValue))
                 throw new ArgumentException("Expression is not valid for this instance");
 
             UndoManager.DependencyPropertyChanged(d, e);
@@ -93,18 +93,18 @@ namespace LorroRex.Urwigo.Wherigo.Actions
             if (e.OldValue != null)
             {
                 ActionBase prev = (ActionBase)e.OldValue;
-                prev.Removed -= ctrl.OnContentRemoved;
+                prev.Removed -= container.OnContentRemoved;
                 prev.SetParent(null);
             }
             if (e.NewValue != null)
             {
                 ActionBase value = (ActionBase)e.NewValue;
-                value.Removed += ctrl.OnContentRemoved;
-                value.SetParent(ctrl);
+                value.Removed += container.OnContentRemoved;
+                value.SetParent(container);
             }
 
-            if (ctrl.ContentChanged != null)
-                ctrl.ContentChanged(ctrl, EventArgs.Empty);
+            if (container.ContentChanged != null)
+                container.ContentChanged(container, EventArgs.Empty);
         }
 
         private void OnContentRemoved(object sender, EventArgs e)
@@ -116,8 +116,8 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
         public Type GetSuggestedValueType(LorroRex.Diagrams.ActionBase action)
         {
-            ISuggestActionValueType ctrl = Parent as ISuggestActionValueType;
-            return (ctrl != null) ? ctrl.GetSuggestedValueType(this) : null;
+            ISuggestActionValueType suggester = Parent as ISuggestActionValueType;
+            return (suggester != null) ? suggester.GetSuggestedValueType(this) : null;
         }
     }
 
@@ -127,8 +127,8 @@ namespace LorroRex.Urwigo.Wherigo.Actions
         {
             get
             {
-                ObjectExpressionAction ctrl = (ObjectExpressionAction)Content;
-                return (ctrl == null) ? null : ctrl.Target as T;
+                ObjectExpressionAction expression = (ObjectExpressionAction)Content;
+                return (expression == null) ? null : expression.Target as T;
             }
         }
 
@@ -153,8 +153,8 @@ namespace LorroRex.Urwigo.Wherigo.Actions
             if (action == null) 
                 return true;
 
-            ObjectExpressionAction tmp = action as ObjectExpressionAction;
-            return (tmp != null && tmp.Target is T);
+            ObjectExpressionAction objectExpression = action as ObjectExpressionAction;
+            return (objectExpression != null && objectExpression.Target is T);
         }
     }
 }

@@ -22,17 +22,17 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 		{
 			IEnumerable<ActionBase> actions = GetEnabledActions();
 			if (actions.Any()) {
-				LuaIfStatement luaIfStatement = new LuaIfStatement();
+				LuaIfStatement ifStatement = new LuaIfStatement();
 				IfElseBranchAction ifAction = (IfElseBranchAction)actions.First();
-				luaIfStatement.Condition = ifAction.GetLuaConditionExpression(context);
-				context.GetStatements(luaIfStatement.Statements,ifAction.GetEnabledActions());
+				ifStatement.Condition = ifAction.GetLuaConditionExpression(context);
+				context.GetStatements(ifStatement.Statements,ifAction.GetEnabledActions());
 				foreach (IfElseBranchAction item in actions.Skip(1)) {
-					LuaIfStatement luaIfStatement2 = new LuaIfStatement();
-					luaIfStatement2.Condition = item.GetLuaConditionExpression(context);
-					context.GetStatements(luaIfStatement2.Statements,item.GetEnabledActions());
-					luaIfStatement.ElseIfs.Add(luaIfStatement2);
+					LuaIfStatement elseIfStatement = new LuaIfStatement();
+					elseIfStatement.Condition = item.GetLuaConditionExpression(context);
+					context.GetStatements(elseIfStatement.Statements,item.GetEnabledActions());
+					ifStatement.ElseIfs.Add(elseIfStatement);
 				}
-				context.Statements.Add(luaIfStatement);
+				context.Statements.Add(ifStatement);
 			}
 		}
 

@@ -173,9 +173,9 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
             if (e.NewValue != null)
             {
-                var oldAction = (ActionBase)e.NewValue;
-                oldAction.Removed += This.OnConditionRemoved;
-                oldAction.SetParent(This);
+                var newAction = (ActionBase)e.NewValue;
+                newAction.Removed += This.OnConditionRemoved;
+                newAction.SetParent(This);
             }
 
             This.RefreshName();

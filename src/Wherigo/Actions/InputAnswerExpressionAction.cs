@@ -32,8 +32,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
     {
       EventAction evntAction = GetParent<FunctionAction>() as EventAction;
       if (evntAction == null) return null;
-      WigoInput input = evntAction.Owner as WigoInput;
-      return input;
+      return evntAction.Owner as WigoInput;
     }
 
     ///<inherit/>

@@ -83,14 +83,14 @@ namespace LorroRex.Urwigo.Wherigo.Actions
     {
       UndoManager.DependencyPropertyChanged(d, e);
 
-      MessageActionBase x = (MessageActionBase)d;
+      MessageActionBase messageAction = (MessageActionBase)d;
       if (e.OldValue != null)
       {
-        WigoObjectRemovedEventManager.RemoveListener((WigoObjectBase)e.OldValue, x);
+        WigoObjectRemovedEventManager.RemoveListener((WigoObjectBase)e.OldValue, messageAction);
       }
       if (e.NewValue != null)
       {
-        WigoObjectRemovedEventManager.AddListener((WigoObjectBase)e.NewValue, x);
+        WigoObjectRemovedEventManager.AddListener((WigoObjectBase)e.NewValue, messageAction);
       }
     }
 
@@ -136,21 +136,21 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
     private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      MessageActionBase x = (MessageActionBase)d;
+      MessageActionBase messageAction = (MessageActionBase)d;
       UndoManager.DependencyPropertyChanged(d, e);
 
       if (e.OldValue != null)
       {
         ActionBase oldAction = (ActionBase)e.OldValue;
-        oldAction.Removed -= x.OnTextExpressionRemoved;
+        oldAction.Removed -= messageAction.OnTextExpressionRemoved;
         oldAction.SetParent(null);
       }
 
       if (e.NewValue != null)
       {
         ActionBase newAction = (ActionBase)e.NewValue;
-        newAction.Removed += x.OnTextExpressionRemoved;
-        newAction.SetParent(x);
+        newAction.Removed += messageAction.OnTextExpressionRemoved;
+        newAction.SetParent(messageAction);
       }
     }
 

@@ -73,7 +73,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 
 		public void LuaExport(WigoLuaExportContext context)
 		{
-			context.Statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression((!(Item.Content is ObjectExpressionAction)) ? Item.Content.GetLuaExpression(context) : context.GetExpression(Item.Target),new LuaName("MoveTo"),(!Container.HasEnabledContent) ? new LuaValueExpression(null) : context.GetExpression(Container.Target))));
+			context.Statements.Add(new LuaExpressionStatement(new LuaFunctionCallExpression(Item.Content is ObjectExpressionAction ? context.GetExpression(Item.Target) : Item.Content.GetLuaExpression(context),new LuaName("MoveTo"),Container.HasEnabledContent ? context.GetExpression(Container.Target) : new LuaValueExpression(null))));
 		}
 
 	}

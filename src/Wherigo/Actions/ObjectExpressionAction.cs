@@ -22,14 +22,14 @@ namespace LorroRex.Urwigo.Wherigo.Actions
     {
       UndoManager.DependencyPropertyChanged(d, e);
 
-      ObjectExpressionAction x = (ObjectExpressionAction)d;
+      ObjectExpressionAction action = (ObjectExpressionAction)d;
       if (e.OldValue != null)
       {
-        WigoObjectRemovedEventManager.RemoveListener((WigoObjectBase)e.OldValue, x);
+        WigoObjectRemovedEventManager.RemoveListener((WigoObjectBase)e.OldValue, action);
       }
       if (e.NewValue != null)
       {
-        WigoObjectRemovedEventManager.AddListener((WigoObjectBase)e.NewValue, x);
+        WigoObjectRemovedEventManager.AddListener((WigoObjectBase)e.NewValue, action);
       }
     }
 
@@ -72,11 +72,11 @@ namespace LorroRex.Urwigo.Wherigo.Actions
     {
       get 
       {
-        WigoObjectBase obj = Target;
-        if (obj != null)
+        WigoObjectBase target = Target;
+        if (target != null)
         {
-          if (obj is WigoVariable) return ((WigoVariable)obj).ClrType;
-          return obj.GetType();
+          if (target is WigoVariable) return ((WigoVariable)target).ClrType;
+          return target.GetType();
         }
         return null;
       }

@@ -110,7 +110,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 			if (action == Right) {
 				expressionAction = Left.Content;
 			} else {
-				expressionAction = ((action != Left) ? null : Right.Content);
+				expressionAction = ((action == Left) ? Right.Content : null);
 			}
 			return expressionAction?.ExpressionValueType;
 		}

@@ -19,7 +19,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
         static TimerActionBase()
         {
-            TimerPropertyKey = DependencyProperty.RegisterReadOnly("Timer", typeof(ObjectExpressionContainerAction<WigoTimer>), typeof(TimerActionBase), new PropertyMetadata( (PropertyChangedCallback)null ));
+            TimerPropertyKey = DependencyProperty.RegisterReadOnly("Timer", typeof(ObjectExpressionContainerAction<WigoTimer>), typeof(TimerActionBase), new PropertyMetadata(null));
             TimerProperty = TimerPropertyKey.DependencyProperty;
         }
 	    public TimerActionBase()

@@ -12,7 +12,7 @@ using LorroRex.Wpf;
 namespace LorroRex.Urwigo.Wherigo.Actions {
 	public class ValueExpressionAction : WigoActionBase, IExpressionAction {
 
-		public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",typeof(object),typeof(ValueExpressionAction),new PropertyMetadata((object)null,OnValueChanged));
+		public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",typeof(object),typeof(ValueExpressionAction),new PropertyMetadata(null,OnValueChanged));
 
 		public object Value {
 			get {
@@ -26,7 +26,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 		Type IExpressionAction.ExpressionValueType {
 			get {
 				object value = Value;
-				return (value != null) ? ((Type)value.GetType()) : null;
+				return (value != null) ? value.GetType() : null;
 			}
 		}
 

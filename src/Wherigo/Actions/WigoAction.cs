@@ -14,8 +14,8 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 	/// </summary>
 	public class RandomExpressionAction : WigoActionBase, IExpressionAction
 	{
-		public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(RandomExpressionAction), new PropertyMetadata((double)0.0));
-		public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(RandomExpressionAction), new PropertyMetadata((double)1.0));
+		public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(RandomExpressionAction), new PropertyMetadata(0.0));
+		public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(RandomExpressionAction), new PropertyMetadata(1.0));
 
 		/// <summary>
 		/// Gets or sets random minimum

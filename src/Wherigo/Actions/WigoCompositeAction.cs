@@ -386,9 +386,9 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
         private static object CoerceWeight(DependencyObject d, object value)
         {
-            double rate = (double)value;
+            double weight = (double)value;
 
-            return Math.Max(0.0, rate);
+            return Math.Max(0.0, weight);
         }
 
         private static void OnWeightEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

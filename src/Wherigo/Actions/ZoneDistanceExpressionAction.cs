@@ -131,16 +131,15 @@ namespace LorroRex.Urwigo.Wherigo.Actions
             if (Distance == WigoZoneDistance.Value)
             {
                 // Wherigo.VectorToPoint(Player.ObjectLocation, zone.OriginalPoint):GetValue(units)
-                var playerLocation = new LuaMemberExpression(new LuaName("Wherigo"), new LuaName("VectorToPoint"));
-                var vectorExpression = new LuaFunctionCallExpression(playerLocation,
+                var vectorToPoint = new LuaMemberExpression(new LuaName("Wherigo"), new LuaName("VectorToPoint"));
+                var vectorExpression = new LuaFunctionCallExpression(vectorToPoint,
                                                                      null,
                                                                      new LuaMemberExpression(new LuaName("Player"), new LuaName("ObjectLocation")),
                                                                      new LuaMemberExpression(context.GetName(((ObjectExpressionAction)Zone.Content).Target), new LuaName("OriginalPoint")));
 
-                var getValueExpression = new LuaFunctionCallExpression(vectorExpression,
-                                                                       "GetValue",                                                        
-                                                                       new LuaValueExpression(GetUnitsString(Units)));
-                return getValueExpression;
+                return new LuaFunctionCallExpression(vectorExpression,
+                                                     "GetValue",
+                                                     new LuaValueExpression(GetUnitsString(Units)));
             }
             else
             {
