@@ -852,9 +852,9 @@ namespace LorroRex.Urwigo
             if (path != null && path == System.IO.Path.GetDirectoryName(filename))
                 return System.IO.Path.GetFileName(filename);
 
-            bool? blah = callback();
+            bool? copy = callback();
 
-            if (blah == true)
+            if (copy == true)
             {
                 string uniqueFilename;
                 string relativeFilename;
@@ -879,7 +879,7 @@ namespace LorroRex.Urwigo
 
                 return relativeFilename;
             }
-            else if (blah == false)
+            else if (copy == false)
             {
                 if (path != null)
                     return LorroRex.IO.FileUtils.RelativePathTo(path, filename);

@@ -102,8 +102,8 @@ namespace LorroRex.Urwigo
         var comp = curr.Parent as CompositeAction;
         if (comp != null)
         {
-          int x = comp.Actions.IndexOf(curr);
-          for (int i = x - 1; i >= 0; i--)
+          int index = comp.Actions.IndexOf(curr);
+          for (int i = index - 1; i >= 0; i--)
           {
             ActionBase prevAction = comp.Actions[i];
             if (HasWindowAction(prevAction))

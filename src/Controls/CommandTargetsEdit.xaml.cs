@@ -23,17 +23,17 @@ namespace LorroRex.Urwigo.Controls
 			CheckBox chk = (CheckBox)sender;
 
 			WigoCommand cmd = (WigoCommand)DataContext;
-			WigoObjectBase obj = (WigoObjectBase)chk.DataContext;
+			WigoObjectBase target = (WigoObjectBase)chk.DataContext;
 
 			cmd.Targets = WigoCommandTargets.List;
 			if( chk.IsChecked == false )
 			{
-				cmd.WorksWith.Remove( obj );
+				cmd.WorksWith.Remove( target );
 			}
 			else
 			{
-				if( !cmd.WorksWith.Contains( obj ) )
-					cmd.WorksWith.Add( obj );
+				if( !cmd.WorksWith.Contains( target ) )
+					cmd.WorksWith.Add( target );
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace LorroRex.Urwigo.Controls
 {
 	public partial class CommandsControl : UserControl
 	{
-		private IWigoCommandable Obj
+		private IWigoCommandable Commandable
 		{
 			get { return (IWigoCommandable)DataContext; }
 		}
@@ -17,17 +17,17 @@ namespace LorroRex.Urwigo.Controls
 		public CommandsControl()
 		{
 			InitializeComponent();
-			AddHandler( ListContainer.EditItemEvent, new ListControlItemEventHandler( OnEditItem ) );
-			AddHandler( ListContainer.NewItemEvent, new ListControlItemEventHandler( OnNewItem ) );
-			AddHandler( ListContainer.DeleteItemEvent, new ListControlItemEventHandler( OnDeleteItem ) );
+			AddHandler( ListContainer.EditItemEvent, new ListContainerItemEventHandler( OnEditItem ) );
+			AddHandler( ListContainer.NewItemEvent, new ListContainerItemEventHandler( OnNewItem ) );
+			AddHandler( ListContainer.DeleteItemEvent, new ListContainerItemEventHandler( OnDeleteItem ) );
 		}
 
 		private void OnNewItem( object sender, ListContainerItemEventArgs e )
 		{
-			if( Obj == null )
+			if( Commandable == null )
 				return;
 
-			IWigoCommandable obj = Obj;
+			IWigoCommandable commandable = Commandable;
 
 			WigoCommand cmd;
 			using( UndoManager.BeginDummyGroup() )
@@ -49,7 +49,7 @@ namespace LorroRex.Urwigo.Controls
 
 				if( res == true )
 				{
-					obj.Commands.Add( cmd );
+					commandable.Commands.Add( cmd );
 				}
 			}
 
@@ -79,8 +79,8 @@ namespace LorroRex.Urwigo.Controls
 
 		private void OnDeleteItem( object sender, ListContainerItemEventArgs e )
 		{
-			WigoCommand obj = (WigoCommand)e.Item;
-			obj.Remove();
+			WigoCommand cmd = (WigoCommand)e.Item;
+			cmd.Remove();
 			e.Handled = true;
 		}
 	}

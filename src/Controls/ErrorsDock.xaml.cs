@@ -27,16 +27,16 @@ namespace LorroRex.Urwigo.Controls
 				var item = ((DependencyObject) e.OriginalSource).TryFindVisualParent<ListBoxItem>();
 				if (item != null)
 				{
-					foreach (WigoValidationEntry v in list.SelectedItems)
+					foreach (WigoValidationEntry entry in list.SelectedItems)
 					{
-						var a = v as WigoActionValidationEntry;
-						if (a != null)
+						var actionEntry = entry as WigoActionValidationEntry;
+						if (actionEntry != null)
 						{
-							App.MainWindow.OpenDiagram(a.Object, (EventAction) a.RootAction, new ActionBase[] { a.Action });
+							App.MainWindow.OpenDiagram(actionEntry.Object, (EventAction) actionEntry.RootAction, new ActionBase[] { actionEntry.Action });
 						}
 						else
 						{
-							App.MainWindow.OpenObject(v.Object, v.Error.Property);
+							App.MainWindow.OpenObject(entry.Object, entry.Error.Property);
 						}
 					}
 				}

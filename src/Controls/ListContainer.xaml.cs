@@ -39,11 +39,11 @@ namespace LorroRex.Urwigo.Controls
             new PropertyMetadata(null, OnListChanged));
 
         public static readonly RoutedEvent NewItemEvent =
-            EventManager.RegisterRoutedEvent("NewItem", RoutingStrategy.Bubble, typeof(ListControlItemEventHandler), typeof(ListContainer));
+            EventManager.RegisterRoutedEvent("NewItem", RoutingStrategy.Bubble, typeof(ListContainerItemEventHandler), typeof(ListContainer));
         public static readonly RoutedEvent DeleteItemEvent =
-            EventManager.RegisterRoutedEvent("DeleteItem", RoutingStrategy.Bubble, typeof(ListControlItemEventHandler), typeof(ListContainer));
+            EventManager.RegisterRoutedEvent("DeleteItem", RoutingStrategy.Bubble, typeof(ListContainerItemEventHandler), typeof(ListContainer));
         public static readonly RoutedEvent EditItemEvent =
-            EventManager.RegisterRoutedEvent("EditItem", RoutingStrategy.Bubble, typeof(ListControlItemEventHandler), typeof(ListContainer));
+            EventManager.RegisterRoutedEvent("EditItem", RoutingStrategy.Bubble, typeof(ListContainerItemEventHandler), typeof(ListContainer));
 
         public bool CanCreateNew
         {
@@ -57,19 +57,19 @@ namespace LorroRex.Urwigo.Controls
             set { this.SetValue(ListProperty, value); }
         }
 
-        public event ListControlItemEventHandler NewItem
+        public event ListContainerItemEventHandler NewItem
         {
             add { this.AddHandler(NewItemEvent, value); }
             remove { this.RemoveHandler(NewItemEvent, value); }
         }
 
-        public event ListControlItemEventHandler DeleteItem
+        public event ListContainerItemEventHandler DeleteItem
         {
             add { this.AddHandler(DeleteItemEvent, value); }
             remove { this.RemoveHandler(DeleteItemEvent, value); }
         }
 
-        public event ListControlItemEventHandler EditItem
+        public event ListContainerItemEventHandler EditItem
         {
             add { this.AddHandler(EditItemEvent, value); }
             remove { this.RemoveHandler(EditItemEvent, value); }

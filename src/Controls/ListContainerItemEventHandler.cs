@@ -6,5 +6,5 @@ namespace LorroRex.Urwigo.Controls
   /// </summary>
   /// <param name="sender">The source of the event.</param>
   /// <param name="e">A <see cref="ListContainerItemEventArgs"/> that contains the event data.</param>
-  public delegate void ListControlItemEventHandler(object sender, ListContainerItemEventArgs e);
+  public delegate void ListContainerItemEventHandler(object sender, ListContainerItemEventArgs e);
 }

@@ -50,9 +50,9 @@ namespace LorroRex.Urwigo.Controls
 		{
 			this.InitializeComponent();
             listBox.ItemTemplateSelector = new TemplateSelector(this);
-            AddHandler(ListContainer.EditItemEvent, new ListControlItemEventHandler(OnEditItem));
-            AddHandler(ListContainer.NewItemEvent, new ListControlItemEventHandler(OnNewItem));
-            AddHandler(ListContainer.DeleteItemEvent, new ListControlItemEventHandler(OnDeleteItem));
+            AddHandler(ListContainer.EditItemEvent, new ListContainerItemEventHandler(OnEditItem));
+            AddHandler(ListContainer.NewItemEvent, new ListContainerItemEventHandler(OnNewItem));
+            AddHandler(ListContainer.DeleteItemEvent, new ListContainerItemEventHandler(OnDeleteItem));
         }
 
         #region File operations

@@ -128,10 +128,10 @@ namespace LorroRex.Urwigo.Controls
         #region Fields
 
         private bool m_valueChanging = false;
-        private DependencyNotifyCollectionListener m_litems = null;
-        private DependencyNotifyCollectionListener m_lcharacters = null;
-        private DependencyNotifyCollectionListener m_lzones = null;
-        private DependencyNotifyCollectionListener m_lplayer = null;
+        private DependencyNotifyCollectionListener m_itemsListener = null;
+        private DependencyNotifyCollectionListener m_charactersListener = null;
+        private DependencyNotifyCollectionListener m_zonesListener = null;
+        private DependencyNotifyCollectionListener m_playerListener = null;
 
         #region Dependency Properties
 
@@ -187,42 +187,42 @@ namespace LorroRex.Urwigo.Controls
             InitializeComponent();
 
             // Listen for changes on the cartridge objects collection
-            this.m_litems = new DependencyNotifyCollectionListener(
+            this.m_itemsListener = new DependencyNotifyCollectionListener(
                 new Binding()
                 {
                     Path = new PropertyPath("Cartridge.Items"),
                     Source = App.MainWindow
                 });
 
-            this.m_litems.CollectionChanged += TargetsChanged;
+            this.m_itemsListener.CollectionChanged += TargetsChanged;
 
-            this.m_lcharacters = new DependencyNotifyCollectionListener(
+            this.m_charactersListener = new DependencyNotifyCollectionListener(
                 new Binding()
                 {
                     Path = new PropertyPath("Cartridge.Characters"),
                     Source = App.MainWindow
                 });
 
-            this.m_lcharacters.CollectionChanged += TargetsChanged;
+            this.m_charactersListener.CollectionChanged += TargetsChanged;
 
-            this.m_lzones = new DependencyNotifyCollectionListener(
+            this.m_zonesListener = new DependencyNotifyCollectionListener(
                 new Binding()
                 {
                     Path = new PropertyPath("Cartridge.Zones"),
                     Source = App.MainWindow
                 });
 
-            this.m_lzones.CollectionChanged += TargetsChanged;
+            this.m_zonesListener.CollectionChanged += TargetsChanged;
 
 
-            this.m_lplayer = new DependencyNotifyCollectionListener(
+            this.m_playerListener = new DependencyNotifyCollectionListener(
                 new Binding()
                 {
                     Path = new PropertyPath("Cartridge.Player"),
                     Source = App.MainWindow
                 });
 
-            this.m_lplayer.CollectionChanged += TargetsChanged;
+            this.m_playerListener.CollectionChanged += TargetsChanged;
 
             this.TargetsChanged(null, null);
         }
@@ -315,23 +315,23 @@ namespace LorroRex.Urwigo.Controls
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ObjectLocationEditor editor = (ObjectLocationEditor)d;
-            WigoObjectLocation OBJECT = (WigoObjectLocation)e.NewValue;
+            WigoObjectLocation objectLocation = (WigoObjectLocation)e.NewValue;
 
             if (!editor.m_valueChanging)
             {
                 editor.m_valueChanging = true;
                 try
                 {
-                    if (OBJECT == null)
+                    if (objectLocation == null)
                     {
                         editor.SelectedObject = null;
                         editor.location.Visibility = Visibility.Hidden;
                     }
                     else
                     {
-                        editor.SelectedObject = OBJECT.Container;
+                        editor.SelectedObject = objectLocation.Container;
                         editor.location.Visibility = Visibility.Visible;
-                        editor.LocationValue = OBJECT.Location;
+                        editor.LocationValue = objectLocation.Location;
 
                     }
                 }

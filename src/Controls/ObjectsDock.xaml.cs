@@ -43,10 +43,10 @@ namespace LorroRex.Urwigo.Controls
 
         private void OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            DependencyObject obj = e.OriginalSource as DependencyObject;
-            if (obj != null)
+            DependencyObject source = e.OriginalSource as DependencyObject;
+            if (source != null)
             {
-                System.Windows.Controls.TreeViewItem container = Wpf.Extensions.TryFindVisualParent<System.Windows.Controls.TreeViewItem>(obj);
+                System.Windows.Controls.TreeViewItem container = Wpf.Extensions.TryFindVisualParent<System.Windows.Controls.TreeViewItem>(source);
                 if (container != null && container.Tag is ListType)
                     App.MainWindow.OpenList((ListType)container.Tag);
             }
@@ -65,13 +65,13 @@ namespace LorroRex.Urwigo.Controls
 
         private void OnItemSelected(object sender, RoutedEventArgs e)
         {
-            System.Windows.Controls.TreeViewItem directObject =
+            System.Windows.Controls.TreeViewItem selectedItem =
                 (System.Windows.Controls.TreeViewItem)e.OriginalSource;
 
-            m_possiblySelectedItem = directObject;
+            m_possiblySelectedItem = selectedItem;
 
             RaiseEvent(new PropertyItemsSelectedEventArgs(
-                new object[] { directObject.Header }));
+                new object[] { selectedItem.Header }));
         }
 
         private static System.Windows.Controls.TreeViewItem GetParentTreeViewItem(DependencyObject item)
@@ -87,17 +87,17 @@ namespace LorroRex.Urwigo.Controls
 
         private void dragHelper_DragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
         {
-            object obj = tree.SelectedItem;
-            if (obj != null)
+            object selected = tree.SelectedItem;
+            if (selected != null)
             {
-                if (obj is System.Windows.Controls.TreeViewItem)
-                    obj = ((System.Windows.Controls.TreeViewItem)obj).Header;
+                if (selected is System.Windows.Controls.TreeViewItem)
+                    selected = ((System.Windows.Controls.TreeViewItem)selected).Header;
 
                 using (Wpf.UndoManager.BeginGroup("Objects dock drag drop"))
                 {
-                    if (obj is Wpf.Controls.EditablePropertyInfo)
+                    if (selected is Wpf.Controls.EditablePropertyInfo)
                     {
-                        Wpf.Controls.EditablePropertyInfo prop = (Wpf.Controls.EditablePropertyInfo)obj;
+                        Wpf.Controls.EditablePropertyInfo prop = (Wpf.Controls.EditablePropertyInfo)selected;
 
                         System.Windows.Controls.TreeViewItem selectedObject = GetParentTreeViewItem(SelectedTreeViewItem);
                         if (selectedObject.Header is Wherigo.WigoCommand)
@@ -129,9 +129,9 @@ namespace LorroRex.Urwigo.Controls
                             DragDrop.DoDragDrop(this, data, DragDropEffects.Copy);
                         }
                     }
-                    else if (obj is Wherigo.WigoVariable)
+                    else if (selected is Wherigo.WigoVariable)
                     {
-                        Wherigo.WigoObject variable = (Wherigo.WigoObject)obj;
+                        Wherigo.WigoObject variable = (Wherigo.WigoObject)selected;
                         DragActionData data = new DragActionData(new ActionBase[]
                         {
                             new Wherigo.Actions.ObjectReferenceExpressionAction()
@@ -141,14 +141,14 @@ namespace LorroRex.Urwigo.Controls
                         });
                         DragDrop.DoDragDrop(this, data, DragDropEffects.Copy);
                     }
-                    else if (obj is Wherigo.WigoObjectBase)
+                    else if (selected is Wherigo.WigoObjectBase)
                     {
-                        Wherigo.WigoObjectBase variable = (Wherigo.WigoObjectBase)obj;
+                        Wherigo.WigoObjectBase target = (Wherigo.WigoObjectBase)selected;
                         DragActionData data = new DragActionData(new ActionBase[]
                         {
                             new Wherigo.Actions.ObjectExpressionAction()
                             {
-                                Target = variable,
+                                Target = target,
                             }
                         });
                         DragDrop.DoDragDrop(this, data, DragDropEffects.Copy);

@@ -33,14 +33,14 @@ namespace LorroRex.Urwigo.Controls
 
         private static void OnSelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PropertiesDocument window = (PropertiesDocument)d;
+            PropertiesDocument document = (PropertiesDocument)d;
             if (e.OldValue is WigoObjectBase)
             {
-                WigoObjectRemovedEventManager.RemoveListener((WigoObjectBase)e.OldValue, window);
+                WigoObjectRemovedEventManager.RemoveListener((WigoObjectBase)e.OldValue, document);
             }
             if (e.NewValue is WigoObjectBase)
             {
-                WigoObjectRemovedEventManager.AddListener((WigoObjectBase)e.NewValue, window);
+                WigoObjectRemovedEventManager.AddListener((WigoObjectBase)e.NewValue, document);
             }
         }
 

@@ -31,44 +31,44 @@ namespace LorroRex.Urwigo.Controls
 
         private void UpdateImage()
         {
-            WigoObjectBase obj = this.Target;
-            if (obj is WigoCharacter)
+            WigoObjectBase target = this.Target;
+            if (target is WigoCharacter)
             {
                 this.Source = new BitmapImage(new Uri("/Images/characters_16.png", UriKind.Relative));
             }
-            else if (obj is WigoItem)
+            else if (target is WigoItem)
             {
                 this.Source = new BitmapImage(new Uri("/Images/items_16.png", UriKind.Relative));
             }
-            else if (obj is WigoZone)
+            else if (target is WigoZone)
             {
                 this.Source = new BitmapImage(new Uri("/Images/zones_16.png", UriKind.Relative));
             }
-            else if (obj is WigoTask)
+            else if (target is WigoTask)
             {
                 this.Source = new BitmapImage(new Uri("/Images/tasks_16.png", UriKind.Relative));
             }
-            else if (obj is WigoVariable)
+            else if (target is WigoVariable)
             {
                 this.Source = new BitmapImage(new Uri("/Images/variables_16.png", UriKind.Relative));
             }
-            else if (obj is WigoMedia)
+            else if (target is WigoMedia)
             {
                 this.Source = new BitmapImage(new Uri("/Images/media_16.png", UriKind.Relative));
             }
-            else if (obj is WigoInput)
+            else if (target is WigoInput)
             {
                 this.Source = new BitmapImage(new Uri("/Images/inputs_16.png", UriKind.Relative));
             }
-            else if (obj is WigoTimer)
+            else if (target is WigoTimer)
             {
                 this.Source = new BitmapImage(new Uri("/Images/timers_16.png", UriKind.Relative));
             }
-            else if (obj is WigoCartridge)
+            else if (target is WigoCartridge)
             {
                 this.Source = new BitmapImage(new Uri("/Images/cartridge_16.png", UriKind.Relative));
             }
-            else if (obj is WigoPlayer)
+            else if (target is WigoPlayer)
             {
                 this.Source = new BitmapImage(new Uri("/Images/player_16.png", UriKind.Relative));
             }

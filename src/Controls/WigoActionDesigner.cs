@@ -5,8 +5,6 @@ using Diag = LorroRex.Diagrams;
 using LorroRex.Wpf.Controls;
 using System.Windows;
 using System.Windows.Controls;
-using DragExport = LorroRex.Urwigo.Wherigo;
-using DragExportActions = LorroRex.Urwigo.Wherigo.Actions;
 using WigoActions = LorroRex.Urwigo.Wherigo.Actions;
 namespace LorroRex.Urwigo.Controls
 {

@@ -45,7 +45,7 @@ namespace LorroRex.Urwigo.Controls {
 		#endregion
 
 		#region Change tracking
-		private bool m_updatingChoices;
+		private bool m_updatingPoints;
 		#endregion
 
 		public ZonePointsEditor() {
@@ -78,31 +78,31 @@ namespace LorroRex.Urwigo.Controls {
 
 		private static void OnInternalPointsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
 			ZonePointsEditor editor = (ZonePointsEditor)d;
-			if (editor.m_updatingChoices == false && editor.Points != null) {
-				editor.m_updatingChoices = true;
+			if (!editor.m_updatingPoints && editor.Points != null) {
+				editor.m_updatingPoints = true;
 				try {
 					using (UndoManager.BeginGroup()) {
 						editor.Points.Clear();
-						foreach (var wap in (WigoCoordinate[])e.NewValue)
-							editor.Points.Add(wap);
+						foreach (var point in (WigoCoordinate[])e.NewValue)
+							editor.Points.Add(point);
 					}
 				} finally {
-					editor.m_updatingChoices = false;
+					editor.m_updatingPoints = false;
 				}
 			}
 		}
 
 		private void OnPointsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
-			if (m_updatingChoices == false)
+			if (!m_updatingPoints)
 				this.RefreshPoints();
 		}
 
 		private void RefreshPoints() {
-			m_updatingChoices = true;
+			m_updatingPoints = true;
 			try {
 				this.InternalPoints = Points != null ? Points.ToArray() : null;
 			} finally {
-				m_updatingChoices = false;
+				m_updatingPoints = false;
 			}
 		}
 		#endregion

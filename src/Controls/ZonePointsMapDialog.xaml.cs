@@ -81,12 +81,12 @@ namespace LorroRex.Urwigo.Controls {
 
 		#region Property change handling.
 		private static void OnPointsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
-			var editor = (ZonePointsMapDialog)d;
+			var dialog = (ZonePointsMapDialog)d;
 			if (e.OldValue is INotifyCollectionChanged)
-				CollectionChangedEventManager.RemoveListener((INotifyCollectionChanged)e.OldValue, editor);
+				CollectionChangedEventManager.RemoveListener((INotifyCollectionChanged)e.OldValue, dialog);
 			if (e.NewValue is INotifyCollectionChanged)
-				CollectionChangedEventManager.AddListener((INotifyCollectionChanged)e.NewValue, editor);
-			editor.UpdatePoints();
+				CollectionChangedEventManager.AddListener((INotifyCollectionChanged)e.NewValue, dialog);
+			dialog.UpdatePoints();
 		}
 
 		private void RemovePoly() {
@@ -130,7 +130,7 @@ namespace LorroRex.Urwigo.Controls {
 					Panel.SetZIndex(pin, 10);
 					pin.MouseRightButtonDown += pin_MouseRightButtonDown;
 					pin.MouseLeftButtonDown += m_pin_MouseLeftButtonDown;
-					pin.MouseLeftButtonUp += m_pin_MouseLeftButtpnUp;
+					pin.MouseLeftButtonUp += m_pin_MouseLeftButtonUp;
 					pin.LostMouseCapture += new MouseEventHandler(m_pin_LostMouseCapture);
 					m_map.Children.Add(pin);
 					m_pins.Add(pin);
@@ -144,7 +144,7 @@ namespace LorroRex.Urwigo.Controls {
 			m_map.MouseMove -= m_map_MouseMove;
 		}
 
-		void m_pin_MouseLeftButtpnUp(object sender, MouseButtonEventArgs e) {
+		void m_pin_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
 			var pin = (MS.Pushpin)sender;
 			e.Handled = true;
 			pin.ReleaseMouseCapture();

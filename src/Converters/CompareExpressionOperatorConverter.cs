@@ -49,7 +49,7 @@ namespace LorroRex.Urwigo.Converters
 				case CompareExpressionOperator.Greater: return ConvertersRes.CompareExpressionOperator_GreaterThan;
 				case CompareExpressionOperator.Less: return ConvertersRes.CompareExpressionOperator_LessThan;
 				case CompareExpressionOperator.LessEqual: return ConvertersRes.CompareExpressionOperator_LessEqual;
-				case CompareExpressionOperator.GreaterEqual: return ConvertersRes.CompareExpressionOperator_GreatherEqual;
+				case CompareExpressionOperator.GreaterEqual: return ConvertersRes.CompareExpressionOperator_GreaterEqual;
 				case CompareExpressionOperator.NotEqual: return ConvertersRes.CompareExpressionOperator_NotEqual;
 			}
 			return value.ToString();

@@ -6,7 +6,7 @@ using LorroRex.Urwigo.Localization;
 
 namespace LorroRex.Urwigo.Converters
 {
-    [ValueConversion(typeof(Urwigo.Wherigo.WigoMediaType), typeof(string))]
+    [ValueConversion(typeof(ListType), typeof(string))]
     public class ListTypeConverter : IValueConverter
     {
         public static readonly ListType[] Items = (ListType[])Enum.GetValues(typeof(ListType));

@@ -16,7 +16,6 @@ namespace LorroRex.Urwigo.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            new Run();
             if (value == null)
                 return new TextBlock(new Run(ConvertersRes.ValueExpressionValue_Nil));
             if (value is bool)

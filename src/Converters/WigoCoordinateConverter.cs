@@ -23,8 +23,7 @@ namespace LorroRex.Urwigo.Converters
 				return null;
 			if (coordinateString.Trim().Length == 0)
 				return null;
-			WigoCoordinate coordinate = WigoCoordinate.Parse(coordinateString, culture);
-			return coordinate;
+			return WigoCoordinate.Parse(coordinateString, culture);
 		}
 	}
 }

@@ -19,9 +19,9 @@ namespace LorroRex.Urwigo.Converters
             switch ((WigoMediaType)value)
             {
                 case WigoMediaType.Audio:
-                    return ConvertersRes.WigoInputType_Audio;
+                    return ConvertersRes.WigoMediaType_Audio;
                 case WigoMediaType.Image:
-                    return ConvertersRes.WigoInputType_Image;
+                    return ConvertersRes.WigoMediaType_Image;
                 case WigoMediaType.Text:
                     return ConvertersRes.WigoInputType_Text;
                 default:

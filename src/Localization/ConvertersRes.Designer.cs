@@ -44,9 +44,9 @@ namespace LorroRex.Urwigo.Localization {
             }
         }
         
-        public static string CompareExpressionOperator_GreatherEqual {
+        public static string CompareExpressionOperator_GreaterEqual {
             get {
-                return ResourceManager.GetString("CompareExpressionOperator_GreatherEqual", resourceCulture);
+                return ResourceManager.GetString("CompareExpressionOperator_GreaterEqual", resourceCulture);
             }
         }
         
@@ -296,9 +296,9 @@ namespace LorroRex.Urwigo.Localization {
             }
         }
         
-        public static string WigoInputType_Audio {
+        public static string WigoMediaType_Audio {
             get {
-                return ResourceManager.GetString("WigoInputType_Audio", resourceCulture);
+                return ResourceManager.GetString("WigoMediaType_Audio", resourceCulture);
             }
         }
         
@@ -308,9 +308,9 @@ namespace LorroRex.Urwigo.Localization {
             }
         }
         
-        public static string WigoInputType_Image {
+        public static string WigoMediaType_Image {
             get {
-                return ResourceManager.GetString("WigoInputType_Image", resourceCulture);
+                return ResourceManager.GetString("WigoMediaType_Image", resourceCulture);
             }
         }
         

@@ -48,7 +48,7 @@ namespace LorroRex.Urwigo.Sound
             }
         }
 
-        static void GenerateFreqency(int sampleRate, List<short> samples, int duration, int frequency)
+        static void GenerateFrequency(int sampleRate, List<short> samples, int duration, int frequency)
         {
             long n = (((long)duration) * sampleRate) / 1000L;
 
@@ -107,7 +107,7 @@ namespace LorroRex.Urwigo.Sound
             var samples = new List<short>();
             foreach (var n in Notes)
             {
-                GenerateFreqency(writer.SampleRate, samples, n.Duration, n.Frequency);
+                GenerateFrequency(writer.SampleRate, samples, n.Duration, n.Frequency);
             }
             writer.Write(stream, samples.ToArray());
         }
