@@ -162,7 +162,7 @@ namespace LorroRex.Urwigo
           validationErrors.Add((ActionBase)subAction, WherigoActionsRes._BooleanConvertible);
     }
 
-    public static void ValidateCompatabileRightSide(this IExpressionAction self, IExpressionAction right, bool compare, ActionValidationErrorCollection validationErrors)
+    public static void ValidateCompatibleRightSide(this IExpressionAction self, IExpressionAction right, bool compare, ActionValidationErrorCollection validationErrors)
     {
       Type leftType = self.ExpressionValueType;
       if (leftType != null)

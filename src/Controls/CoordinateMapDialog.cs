@@ -106,7 +106,7 @@ namespace LorroRex.Urwigo.Controls {
           m_pin.LostMouseCapture += m_pin_LostMouseCapture;
         }
 
-        m_pin.Location = new Location( Point.Value.Latitude, Point.Value.Longtitude );
+        m_pin.Location = new Location( Point.Value.Latitude, Point.Value.Longitude );
       }
     }
 
@@ -173,7 +173,7 @@ namespace LorroRex.Urwigo.Controls {
           MapPolygon polygon = new MapPolygon();
           polygon.Locations = new LocationCollection();
           foreach( WigoCoordinate pt in zone.Points ) {
-            polygon.Locations.Add( new Location( pt.Latitude, pt.Longtitude ) );
+            polygon.Locations.Add( new Location( pt.Latitude, pt.Longitude ) );
           }
           polygon.Fill = new SolidColorBrush( Color.FromScRgb( 0.5f, 1.0f, 0f, 0f ) );
           polygon.Stroke = new SolidColorBrush( Colors.Black );
@@ -189,7 +189,7 @@ namespace LorroRex.Urwigo.Controls {
       if( zones.Count > 0 ) {
         var locations = from zone in zones
                         from pt in zone.Points
-                        select new Location( pt.Latitude, pt.Longtitude );
+                        select new Location( pt.Latitude, pt.Longitude );
         LocationRect rect = new LocationRect( locations.ToArray() );
         if( rect.Width != 0d ) {
           m_map.SetView( rect );
@@ -199,7 +199,7 @@ namespace LorroRex.Urwigo.Controls {
 
     private void OnCenterPoints( object sender, EventArgs e ) {
       if( Point != null ) {
-        m_map.SetView( new Location( Point.Value.Latitude, Point.Value.Longtitude ), 15d );
+        m_map.SetView( new Location( Point.Value.Latitude, Point.Value.Longitude ), 15d );
       }
     }
     #endregion

@@ -101,7 +101,7 @@ namespace LorroRex.Urwigo.Controls {
 				m_poly = new MS.MapPolygon();
 				m_poly.Locations = new MS.LocationCollection();
 				foreach (var point in this.Points)
-					m_poly.Locations.Add(new MS.Location(point.Latitude, point.Longtitude));
+					m_poly.Locations.Add(new MS.Location(point.Latitude, point.Longitude));
 				m_poly.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromScRgb(0.5f, 0f, 1f, 0f));
 				m_poly.Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
 				m_poly.StrokeThickness = 0.5;
@@ -126,7 +126,7 @@ namespace LorroRex.Urwigo.Controls {
 			if (Points != null) {
 				for (int i = 0; i < this.Points.Count; i++) {
 					var point = this.Points[i];
-					var pin = new MS.Pushpin { Location = new MS.Location(point.Latitude, point.Longtitude), Tag = i };
+					var pin = new MS.Pushpin { Location = new MS.Location(point.Latitude, point.Longitude), Tag = i };
 					Panel.SetZIndex(pin, 10);
 					pin.MouseRightButtonDown += pin_MouseRightButtonDown;
 					pin.MouseLeftButtonDown += m_pin_MouseLeftButtonDown;
@@ -225,7 +225,7 @@ namespace LorroRex.Urwigo.Controls {
 					var poly = new MS.MapPolygon();
 					poly.Locations = new MS.LocationCollection();
 					foreach (var point in zone.Points)
-						poly.Locations.Add(new MS.Location(point.Latitude, point.Longtitude));
+						poly.Locations.Add(new MS.Location(point.Latitude, point.Longitude));
 					poly.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromScRgb(0.25f, 1f, 0f, 0f));
 					poly.Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
 					poly.StrokeThickness = 0.5;
@@ -238,7 +238,7 @@ namespace LorroRex.Urwigo.Controls {
 		private void OnCenterZones(object sender, EventArgs e) {
 			var zones = App.MainWindow.Cartridge.Zones;
 			if (zones.Count > 0) {
-				var rect = new MS.LocationRect(zones.SelectMany(x => x.Points).Select(x => new MS.Location(x.Latitude, x.Longtitude)).ToArray());
+				var rect = new MS.LocationRect(zones.SelectMany(x => x.Points).Select(x => new MS.Location(x.Latitude, x.Longitude)).ToArray());
 				if (rect.Width != 0)
 					m_map.SetView(rect);
 			}
@@ -247,7 +247,7 @@ namespace LorroRex.Urwigo.Controls {
 		private void OnCenterPoints(object sender, EventArgs e) {
 			var points = this.Points;
 			if (points != null && points.Count > 0) {
-				var rect = new MS.LocationRect(points.Select(x => new MS.Location(x.Latitude, x.Longtitude)).ToArray());
+				var rect = new MS.LocationRect(points.Select(x => new MS.Location(x.Latitude, x.Longitude)).ToArray());
 				if (rect.Width != 0)
 					m_map.SetView(rect);
 			}

@@ -173,9 +173,9 @@ namespace LorroRex.Urwigo.Localization {
         /// <summary>
         ///   Looks up a localized string similar to Set both the container and the object.
         /// </summary>
-        public static string ContainsExpression_ContanerAndItem {
+        public static string ContainsExpression_ContainerAndItem {
             get {
-                return ResourceManager.GetString("ContainsExpression_ContanerAndItem", resourceCulture);
+                return ResourceManager.GetString("ContainsExpression_ContainerAndItem", resourceCulture);
             }
         }
         

@@ -5,6 +5,6 @@ namespace LorroRex.Urwigo.Wherigo
   public interface IWigoStringEncoder
   {
     LuaExpression EncodeString(string text);
-    void GetEncodeFunction(WigoLuaExportContext context);
+    void AddDecodeFunction(WigoLuaExportContext context);
   }
 }

@@ -680,7 +680,7 @@ namespace LorroRex.Urwigo.Wherigo
 
             // construct string decoder from the strategy
             var stringDecoder = new LuaStringObfuscator(validationContext.Rand, utf8Encoding ? Encoding.UTF8 : Encoding.ASCII);
-            stringDecoder.DecodeFunctionName = validationContext.CreateRandomIndetifier(null, null, "_", 3, 6);
+            stringDecoder.DecodeFunctionName = validationContext.CreateRandomIdentifier(null, null, "_", 3, 6);
             exportContext.CartridgeDirectory = GetCartridgeDirectory();
             exportContext.StringEncoder = stringDecoder;
             exportContext.UserCodeProcessor = new CartridgeUserCodeProcessor(this);
@@ -797,7 +797,7 @@ namespace LorroRex.Urwigo.Wherigo
             {
                 context.Statements.Add(new LuaSnippetStatement());
                 context.Statements.Add(new LuaLineComment(" String decode --"));
-                context.StringEncoder.GetEncodeFunction(context);
+                context.StringEncoder.AddDecodeFunction(context);
             }
 
             // internal function
@@ -1079,7 +1079,7 @@ new LuaValueExpression()
     Value = context.ProcessString(StartingLocationDescription ?? ""),
     ForceLongString = true
 },
-StartingLocation.HasValue ? String.Format(CultureInfo.InvariantCulture, "ZonePoint({0},{1},0)", StartingLocation.Value.Latitude, StartingLocation.Value.Longtitude) : "Wherigo.INVALID_ZONEPOINT",
+StartingLocation.HasValue ? String.Format(CultureInfo.InvariantCulture, "ZonePoint({0},{1},0)", StartingLocation.Value.Latitude, StartingLocation.Value.Longitude) : "Wherigo.INVALID_ZONEPOINT",
 0,
 context.GetValue(Version ?? "", false),
 context.GetValue(Company ?? "", false),
@@ -2025,7 +2025,7 @@ context.GetName(Icon).Name)));
                             });
             }
 
-            public void GetEncodeFunction(WigoLuaExportContext context)
+            public void AddDecodeFunction(WigoLuaExportContext context)
             {
                 var statement = new LuaSnippetStatement(
 @"function " + DecodeFunctionName + @"(str)

@@ -150,7 +150,7 @@ namespace LorroRex.Urwigo.Wherigo
 		#endregion
 
 		private Double m_latitude;
-		private Double m_longtitude;
+		private Double m_longitude;
 
 		public Double Latitude
 		{
@@ -158,16 +158,16 @@ namespace LorroRex.Urwigo.Wherigo
 			set { m_latitude = value; }
 		}
 
-		public double Longtitude
+		public double Longitude
 		{
-			get { return m_longtitude; }
-			set { m_longtitude = value; }
+			get { return m_longitude; }
+			set { m_longitude = value; }
 		}
 
-		public WigoCoordinate(Double latitude, Double longtitude)
+		public WigoCoordinate(Double latitude, Double longitude)
 		{
 			m_latitude = latitude;
-			m_longtitude = longtitude;
+			m_longitude = longitude;
 		}
 
 		public String ToString(IFormatProvider provider)
@@ -187,14 +187,14 @@ namespace LorroRex.Urwigo.Wherigo
 
 			sb.Append(" ");
 
-			if (m_longtitude < 0.0)
+			if (m_longitude < 0.0)
 			{
-				sb.Append((-m_longtitude).ToString(provider));
+				sb.Append((-m_longitude).ToString(provider));
 				sb.Append("W");
 			}
 			else
 			{
-				sb.Append(m_longtitude.ToString(provider));
+				sb.Append(m_longitude.ToString(provider));
 				sb.Append("E");
 			}
 
@@ -211,13 +211,13 @@ namespace LorroRex.Urwigo.Wherigo
 		public void XWrite(XSerializationInfo info)
 		{
 			info.AddValue("Latitude", m_latitude);
-			info.AddValue("Longtitude", m_longtitude);
+			info.AddValue("Longtitude", m_longitude);
 		}
 
 		public void XRead(XSerializationInfo info)
 		{
 			m_latitude = info.GetValue<Double>("Latitude");
-			m_longtitude = info.GetValue<Double>("Longtitude");
+			m_longitude = info.GetValue<Double>("Longtitude");
 		}
 
 		#endregion
@@ -235,14 +235,14 @@ namespace LorroRex.Urwigo.Wherigo
 				new LuaExpression[] 
 				{
 					new LuaValueExpression(m_latitude),
-					new LuaValueExpression(m_longtitude),
+					new LuaValueExpression(m_longitude),
 					new LuaValueExpression(angle),
 				});
 		}
 
 		public bool Equals(WigoCoordinate other)
 		{
-			return m_latitude == other.m_latitude && m_longtitude == other.m_longtitude;
+			return m_latitude == other.m_latitude && m_longitude == other.m_longitude;
 		}
 
 		public override bool Equals(object obj)
@@ -255,7 +255,7 @@ namespace LorroRex.Urwigo.Wherigo
 
 		public override int GetHashCode()
 		{
-			return m_latitude.GetHashCode() ^ m_longtitude.GetHashCode();
+			return m_latitude.GetHashCode() ^ m_longitude.GetHashCode();
 		}
 
 		public static bool operator ==(WigoCoordinate x, WigoCoordinate y)

@@ -120,7 +120,7 @@ namespace LorroRex.Urwigo.Wherigo
             else if (IsIdentifier(obj.Identifier) && !m_usedNames.Contains(obj.Identifier))
                 name = obj.Identifier;
             else if (m_cartridge.ObfuscateIdentifiers)
-                name = CreateRandomIndetifier(scope, obj, "_", 4, 8);
+                name = CreateRandomIdentifier(scope, obj, "_", 4, 8);
             else
                 name = CreateName(suggestedName);
 
@@ -140,7 +140,7 @@ namespace LorroRex.Urwigo.Wherigo
         /// <summary>
         /// Creates a random Lua identifier that no object uses.
         /// </summary>
-        public string CreateRandomIndetifier(WigoObjectBase scope, WigoObjectBase obj, string prefix, int minLength, int maxLength)
+        public string CreateRandomIdentifier(WigoObjectBase scope, WigoObjectBase obj, string prefix, int minLength, int maxLength)
         {
             StringBuilder sb = new StringBuilder();
             do

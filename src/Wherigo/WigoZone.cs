@@ -185,7 +185,7 @@ public class WigoZone : WigoVisibleCommandableContainer, IWigoCommandable
 		foreach (var point in m_points)
 		{
 			latitude += point.Latitude;
-			longitude += point.Longtitude;
+			longitude += point.Longitude;
 		}
 
 		return new WigoCoordinate(latitude / m_points.Count, longitude / m_points.Count);

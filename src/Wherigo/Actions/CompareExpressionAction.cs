@@ -112,7 +112,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 			else
 			{
 				// Check that we are comparing values of the same type
-				WigoHelpers.ValidateCompatabileRightSide(LeftContent, RightContent, true, validationErrors);
+				WigoHelpers.ValidateCompatibleRightSide(LeftContent, RightContent, true, validationErrors);
 
 				switch ( Operator )
 				{

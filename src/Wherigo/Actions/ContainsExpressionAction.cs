@@ -87,7 +87,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions
 
 			if ( !Container.HasEnabledContent || !Item.HasEnabledContent )
 			{
-				validationErrors.Add(WherigoActionsRes.ContainsExpression_ContanerAndItem);
+				validationErrors.Add(WherigoActionsRes.ContainsExpression_ContainerAndItem);
 			}
 		}
 

@@ -86,7 +86,7 @@ namespace LorroRex.Urwigo.Wherigo.Actions {
 				if (LeftContent.IsReadonly) {
 					validationErrors.Add(WherigoActionsRes.Set_LeftReadonly);
 				}
-				WigoHelpers.ValidateCompatabileRightSide(LeftContent,RightContent,false,validationErrors);
+				WigoHelpers.ValidateCompatibleRightSide(LeftContent,RightContent,false,validationErrors);
 			}
 		}
 
