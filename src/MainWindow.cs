@@ -62,7 +62,7 @@ namespace LorroRex.Urwigo
             }
 		}
 		
-		public static readonly DependencyProperty IdentifersAsNamesProperty = DependencyProperty.Register("IdentifersAsNames", 
+		public static readonly DependencyProperty IdentifiersAsNamesProperty = DependencyProperty.Register("IdentifiersAsNames", 
 			typeof(bool), typeof(MainWindow),
 			new PropertyMetadata(Urwigo.Properties.Settings.Default.IdentifiersAsNames));
 		
@@ -72,10 +72,10 @@ namespace LorroRex.Urwigo
 		/// <value>
 		/// <c>true</c> If identifers as names; otherwize, <c>false</c>.
 		/// </value>
-		public bool IdentifersAsNames
+		public bool IdentifiersAsNames
 		{
-			get { return (bool)GetValue(IdentifersAsNamesProperty); }
-			set { SetValue(IdentifersAsNamesProperty, value); }
+			get { return (bool)GetValue(IdentifiersAsNamesProperty); }
+			set { SetValue(IdentifiersAsNamesProperty, value); }
 		}
 		
 		public static readonly DependencyProperty CompileOnlineProperty = DependencyProperty.Register("CompileOnline", 
@@ -346,7 +346,7 @@ namespace LorroRex.Urwigo
 					Path.GetFullPath(Cartridge.Filename), StringComparison.CurrentCultureIgnoreCase))
 			{
 				MessageBox.Show(App.MainWindow, MainWindowRes._TryingOverwriteProject,
-				                MainWindowRes._TryingOverwriteProjectTile, 
+				                MainWindowRes._TryingOverwriteProjectTitle, 
 				                MessageBoxButton.OK, MessageBoxImage.Error);
 				return false;
 			}
@@ -354,7 +354,7 @@ namespace LorroRex.Urwigo
 			if (!Path.GetExtension(filename).Equals(extension, StringComparison.CurrentCultureIgnoreCase) && 
 				MessageBox.Show(App.MainWindow, 
 					string.Format(MainWindowRes._SaveExtension, Path.GetExtension(filename)),
-					MainWindowRes._SaveExtensionTile, 
+					MainWindowRes._SaveExtensionTitle, 
 					MessageBoxButton.YesNo, 
 					MessageBoxImage.Question, 
 					MessageBoxResult.No

@@ -88,7 +88,7 @@ namespace LorroRex.Urwigo
         private void OnOK(object sender, RoutedEventArgs e)
         {
             App.UpdateFocusedElement();
-            App.MainWindow.IdentifersAsNames = Properties.Settings.Default.IdentifiersAsNames = IdentifiersAsNames;
+            App.MainWindow.IdentifiersAsNames = Properties.Settings.Default.IdentifiersAsNames = IdentifiersAsNames;
             Properties.Settings.Default.SaveOnBuild = SaveOnBuild;
             Properties.Settings.Default.RunEmulatorProtection = RunEmulatorProtection;
             Properties.Settings.Default.DefaultPlayerName = DefaultPlayerName;

@@ -795,27 +795,27 @@ namespace LorroRex.Urwigo.Localization {
             }
         }
         
-        public static string VaribleListDescription {
+        public static string VariableListDescription {
             get {
-                return ResourceManager.GetString("VaribleListDescription", resourceCulture);
+                return ResourceManager.GetString("VariableListDescription", resourceCulture);
             }
         }
         
-        public static string VaribleListName {
+        public static string VariableListName {
             get {
-                return ResourceManager.GetString("VaribleListName", resourceCulture);
+                return ResourceManager.GetString("VariableListName", resourceCulture);
             }
         }
         
-        public static string VaribleListType {
+        public static string VariableListType {
             get {
-                return ResourceManager.GetString("VaribleListType", resourceCulture);
+                return ResourceManager.GetString("VariableListType", resourceCulture);
             }
         }
         
-        public static string VaribleListValue {
+        public static string VariableListValue {
             get {
-                return ResourceManager.GetString("VaribleListValue", resourceCulture);
+                return ResourceManager.GetString("VariableListValue", resourceCulture);
             }
         }
         

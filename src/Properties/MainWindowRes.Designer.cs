@@ -353,9 +353,9 @@ namespace LorroRex.Urwigo.Properties {
         /// <summary>
         ///   Looks up a localized string similar to File Extension.
         /// </summary>
-        public static string _SaveExtensionTile {
+        public static string _SaveExtensionTitle {
             get {
-                return ResourceManager.GetString("_SaveExtensionTile", resourceCulture);
+                return ResourceManager.GetString("_SaveExtensionTitle", resourceCulture);
             }
         }
         
@@ -425,9 +425,9 @@ namespace LorroRex.Urwigo.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Overwrite Project.
         /// </summary>
-        public static string _TryingOverwriteProjectTile {
+        public static string _TryingOverwriteProjectTitle {
             get {
-                return ResourceManager.GetString("_TryingOverwriteProjectTile", resourceCulture);
+                return ResourceManager.GetString("_TryingOverwriteProjectTitle", resourceCulture);
             }
         }
         

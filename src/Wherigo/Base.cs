@@ -109,7 +109,7 @@ namespace LorroRex.Urwigo.Wherigo
             MultiBinding binding = new MultiBinding();
             binding.Bindings.Add(new Binding { Source = this, Path = new PropertyPath(IdentifierProperty) });
             binding.Bindings.Add(new Binding { Source = this, Path = new PropertyPath("Name") });
-            binding.Bindings.Add(new Binding { Source = App.MainWindow, Path = new PropertyPath(MainWindow.IdentifersAsNamesProperty) });
+            binding.Bindings.Add(new Binding { Source = App.MainWindow, Path = new PropertyPath(MainWindow.IdentifiersAsNamesProperty) });
             binding.Converter = IdentifierNameConverter.Instance;
             BindingOperations.SetBinding(this, IdentifierNameProperty, binding);
         }
